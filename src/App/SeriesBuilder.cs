@@ -1,0 +1,15 @@
+namespace App
+{
+	public sealed class SeriesBuilder : ChartBuilderBase
+	{
+		/// <summary>
+		/// Assigned only in the constructor; never reassigned within this class.
+		/// </summary>
+		private DataSource dataSource;
+
+		public SeriesBuilder(DataSource d)
+		{
+			dataSource = d;
+		}
+	}
+}
