@@ -1,10 +1,10 @@
-namespace App
+namespace 경쟁사분석기.Model
 {
     /// <summary>
     /// Shared result shape for operations. Every flag starts false and Msg starts empty, so a
     /// freshly built result reports no logout, exception or abort until a caller sets one.
     /// </summary>
-    public class OperationResult
+    public class RepData
     {
         private string _msg = string.Empty;
         private bool _isLogout = false;
@@ -52,7 +52,7 @@ namespace App
     /// Licence period held as text. Every field starts empty, so an unfilled licence shows empty
     /// strings, not null, until a caller assigns null.
     /// </summary>
-    public sealed class LicenseInfo
+    public sealed class MyInfo
     {
         private string _MEMCODE = string.Empty;
         private string _UNIQCODE = string.Empty;
@@ -89,46 +89,53 @@ namespace App
             get { return _period; }
             set { _period = value; }
         }
-    } // End of LicenseInfo
+    } // End of MyInfo
 
     // 네이버공지사항 응답 Json 파싱
-    public sealed class BoardPost
+    public sealed class BoardItemData
     {
         /// <summary>
-        /// All four fields are kept as text, HitCount and RegDate included, so any number or date
+        /// All fields are kept as text, b_hits and b_regdate included, so any number or date
         /// conversion is left to the code that reads them.
         /// </summary>
         private string _Subject = string.Empty;
         private string _HitCount = string.Empty;
         private string _RegDate = string.Empty;
         private string _Link = string.Empty;
+        private string _idx = string.Empty;
 
-        public string Subject
+        public string b_idx
+        {
+            get { return _idx; }
+            set { _idx = value; }
+        }
+
+        public string b_title
         {
             get { return _Subject; }
             set { _Subject = value; }
         }
 
-        public string HitCount
+        public string b_hits
         {
             get { return _HitCount; }
             set { _HitCount = value; }
         }
 
-        public string RegDate
+        public string b_regdate
         {
             get { return _RegDate; }
             set { _RegDate = value; }
         }
 
-        public string Link
+        public string href
         {
             get { return _Link; }
             set { _Link = value; }
         }
-    } // BoardPost End
+    } // BoardItemData End
 
-    public sealed class BankAccountInfo
+    public sealed class BankInformation
     {
         private string _account_holder = string.Empty;
         private string _account_number = string.Empty;
@@ -153,18 +160,18 @@ namespace App
             set { _bank_name = value; }
         }
 
-        public string QrCode
+        public string qr
         {
             get { return _qrCode; }
             set { _qrCode = value; }
         }
-    } // End of BankAccountInfo
+    } // End of BankInformation
 
     /// <summary>
     /// Adds connection flags on top of the shared result fields. All three start false, so a result
     /// nobody has filled in reads as not connected, not timed out and with no connection exception.
     /// </summary>
-    public sealed class ConnectionResult : OperationResult
+    public sealed class ConnectionResult : RepData
     {
         private bool _isConnectExcept = false;
         private bool _isTimeout = false;
@@ -193,7 +200,7 @@ namespace App
     /// MaxDeviceCount is text and starts empty, so code that treats it as a count has to handle the
     /// empty case before converting it.
     /// </summary>
-    public sealed class DeviceLimitResult : OperationResult
+    public sealed class DeviceLimitResult : RepData
     {
         private string _maxDeviceCount = "";
 
