@@ -1,6 +1,8 @@
+using System.Configuration;
 using System.Windows;
 using System.Windows.Controls;
 using 경쟁사분석기;
+using 경쟁사분석기.Helper;
 using 경쟁사분석기.ViewModels;
 using 경쟁사분석기.Windows;
 
@@ -11,7 +13,7 @@ namespace 경쟁사분석기
     /// </summary>
     public partial class App : Application
     {
-        private Hardcodet.Wpf.TaskbarNotification.TaskbarIcon notifyIcon;
+        private H.NotifyIcon.TaskbarIcon notifyIcon;
 
         protected override void OnStartup(StartupEventArgs e)
         {
@@ -25,6 +27,10 @@ namespace 경쟁사분석기
                 return;
             }
 
+            // 회원 서버 주소 설정(App.config)이 있으면 그것을 씁니다.
+            if (!string.IsNullOrEmpty(ConfigurationManager.AppSettings["ApiMethod"])) ApiHelper.Method = ConfigurationManager.AppSettings["ApiMethod"];
+            if (!string.IsNullOrEmpty(ConfigurationManager.AppSettings["ApiHost"])) ApiHelper.Host = ConfigurationManager.AppSettings["ApiHost"];
+
             var loginWindow = new MainWindow();
             {
                 Module_Main._MainWindow = loginWindow;
@@ -32,7 +38,8 @@ namespace 경쟁사분석기
                 loginWindow.DataContext = viewModel;
                 loginWindow.Show();
             
-                notifyIcon = (Hardcodet.Wpf.TaskbarNotification.TaskbarIcon)FindResource("NotifyIcon");
+                notifyIcon = (H.NotifyIcon.TaskbarIcon)FindResource("NotifyIcon");
+                notifyIcon.ForceCreate(false);
                 var notifyIconViewModel = notifyIcon.DataContext as NotifyIconViewModel;
                 notifyIconViewModel.mainWindowModel = viewModel;
                 viewModel.notifyIcon = notifyIcon; 
