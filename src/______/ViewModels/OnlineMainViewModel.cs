@@ -641,9 +641,8 @@ namespace 경쟁사분석기.ViewModels
         }
 
         /// <summary>
-        /// The button text also acts as the filter mode flag. SearchStart parses the thresholds
-        /// only while it reads "필터적용", and the per-row filters run only while it reads anything
-        /// else.
+        /// The button text also acts as the filter mode flag. While it reads anything other than
+        /// "필터적용" (panel open), SearchStart parses the thresholds and the per-row filters run.
         /// </summary>
         private string _FileterButtonText = "필터적용";
         public string FileterButtonText
@@ -1093,9 +1092,9 @@ namespace 경쟁사분석기.ViewModels
                 }
 
                 str += "]";
-                // The header has 15 columns, while each data row in Excel ends with an extra
+                // The header has 16 columns, while each data row in Excel ends with an extra
                 // trailing comma after URL.
-                Excel(SearchItem.ToList<StoreData>(), "[N사스토어 경쟁사분석기_" + DateTime.Now.ToString("yyyyMMddHHmmss") + "]추출목록" + (num - 1) + "개", "키워드,순위,상호,비고,구매건수,리뷰수,평균판매량,일방문자,예상방문,1일,2일,3일,4일,등록일,URL\n");
+                Excel(SearchItem.ToList<StoreData>(), "[N사스토어 경쟁사분석기_" + DateTime.Now.ToString("yyyyMMddHHmmss") + "]추출목록" + (num - 1) + "개", "키워드,순위,상호,비고,구매건수,리뷰수,평균매출,평균판매량,일방문자,예상방문,1일,2일,3일,4일,등록일,URL\n");
             }
             catch (Exception e)
             {
@@ -1590,9 +1589,6 @@ namespace 경쟁사분석기.ViewModels
             page.Width1 = "Auto";
             page.Height1 = "Auto";
             page.Path = "/Resources/Ico_fast_arrow_right.png";
-            // The last button's IDX is set to "▶▶" and then overwritten with "◀◀". ChagePage
-            // therefore treats it as a jump to the first page.
-            page.IDX = "◀◀";
             page.border = "1,1,1,1";
             PageList.Add(page);
 
@@ -1653,7 +1649,7 @@ namespace 경쟁사분석기.ViewModels
 
             // The thresholds default to 0 and are parsed only for checked filters. A non-numeric
             // entry aborts the start before any thread is created.
-            if (FileterButtonText.Equals("필터적용"))
+            if (FileterButtonText != "필터적용")
             {
                 try
                 {
@@ -2948,8 +2944,7 @@ namespace 경쟁사분석기.ViewModels
 
         #region lb1
         /// <summary>
-        /// Status blinker. It sets StateColor every 800 ms and runs until it is aborted. i is never
-        /// changed, so each pass writes "#83a8fb".
+        /// Status blinker. It alternates StateColor every 800 ms and runs until it is aborted.
         /// </summary>
         public void lb1()
         {
@@ -2965,6 +2960,7 @@ namespace 경쟁사분석기.ViewModels
                     StateColor = "#333";
                 }
 
+                i++;
                 Thread.Sleep(800);
             }
         }
