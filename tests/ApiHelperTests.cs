@@ -42,7 +42,7 @@ namespace 경쟁사분석기.Tests
             };
         }
 
-        static int FreePort()
+        internal static int FreePort()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();

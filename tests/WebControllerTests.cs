@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using Xunit;
@@ -17,10 +16,7 @@ namespace 경쟁사분석기.Tests
         [Fact]
         public async Task Get_SendsGivenHeaders_AndGivesEmptyTextWhenNothingAnswers()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/search/all?query=%EC%9D%B8%EA%B0%95";
-            probe.Stop();
+            string url = "http://127.0.0.1:" + ApiHelperTests.FreePort() + "/search/all?query=%EC%9D%B8%EA%B0%95";
 
             using (HttpListener listener = new HttpListener())
             {
