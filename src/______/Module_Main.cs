@@ -275,7 +275,7 @@ namespace 경쟁사분석기
             else if (thr_Excel != null && thr_Excel.IsAlive)
             {
                 ShowMessageBox("", "작업 중입니다.");
-                return false;
+                return true;
             }
             else
                 return false;
