@@ -28,6 +28,10 @@ namespace 경쟁사분석기
                 
                 reg4.SetValue("", "\"" + path + "\" \"%1\"");
 
+                regClass.Close();
+                reg2.Close();
+                reg3.Close();
+                reg4.Close();
                 Registry.ClassesRoot.Close();
             }
             catch (Exception)
@@ -47,12 +51,15 @@ namespace 경쟁사분석기
 
             try
             {
-                result = Registry.CurrentUser.CreateSubKey(KeyString).GetValue(KeyName);
-
-                if (result == null)
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(KeyString))
                 {
-                    Registry.CurrentUser.CreateSubKey(KeyString).SetValue(KeyName, DefaultValue);
-                    result = DefaultValue;
+                    result = key.GetValue(KeyName);
+
+                    if (result == null)
+                    {
+                        key.SetValue(KeyName, DefaultValue);
+                        result = DefaultValue;
+                    }
                 }
 
                 Registry.CurrentUser.Close();
@@ -77,7 +84,7 @@ namespace 경쟁사분석기
         {
             try
             {
-                Registry.CurrentUser.CreateSubKey(KeyString).SetValue(KeyName, KeyValue);
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(KeyString)) key.SetValue(KeyName, KeyValue);
                 Registry.CurrentUser.Close();
                 return true;
             }
@@ -98,7 +105,7 @@ namespace 경쟁사분석기
         {
             try
             {
-                Registry.CurrentUser.OpenSubKey(KeyString, true).DeleteValue(KeyName);
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(KeyString, true)) key.DeleteValue(KeyName);
                 Registry.CurrentUser.Close();
                 return true;
             }
