@@ -4,8 +4,6 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
-using System.Reflection.Emit;
 using System.Text;
 using Newtonsoft.Json.Linq;
 using ShopService;
@@ -22,24 +20,9 @@ namespace 경쟁사분석기.Tests
     [Collection("ApiHelper")]
     public class ApiHelperTests
     {
-        /// <summary>
-        /// Mono에는 WPF가 없습니다. GetBoardItemDataList의 예외 처리가 Module_Main을 부르므로, Mono가 그
-        /// 클래스의 Window 형식 정적 필드를 놓을 수 있게 빈 Window 형식 하나만 가진 어셈블리를 줍니다.
-        /// Window 값 자체는 이 테스트들에서 쓰이지 않습니다.
-        /// </summary>
-        static AssemblyBuilder wpf;
         static ApiHelperTests()
         {
-            AppDomain.CurrentDomain.AssemblyResolve += (sender, e) =>
-            {
-                if (!e.Name.StartsWith("PresentationFramework,")) return null;
-                if (wpf == null)
-                {
-                    wpf = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("PresentationFramework"), AssemblyBuilderAccess.Run);
-                    wpf.DefineDynamicModule("PresentationFramework").DefineType("System.Windows.Window", TypeAttributes.Public).CreateType();
-                }
-                return wpf;
-            };
+            WpfTypes.Register();
         }
 
         internal static int FreePort()

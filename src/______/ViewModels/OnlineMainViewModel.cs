@@ -1105,9 +1105,9 @@ namespace 경쟁사분석기.ViewModels
         }
 
         /// <summary>
-        /// Writes rows as plain comma-joined text with no quoting, using Encoding.Default, which is
-        /// the system ANSI code page on .NET Framework. FileMode.Create overwrites a file of the
-        /// same name.
+        /// Writes rows as comma-joined text with each value in double quotes, so a "1,234" count
+        /// stays one column, using Encoding.Default, which is the system ANSI code page on .NET
+        /// Framework. FileMode.Create overwrites a file of the same name.
         /// </summary>
         public void Excel(List<StoreData> infoList, string filename, string columNames)
         {
@@ -1120,22 +1120,22 @@ namespace 경쟁사분석기.ViewModels
             foreach (StoreData list in infoList)
             {
                 string str = string.Empty;
-                str += list.KeyWord + ",";
-                str += list.Rank + ",";
-                str += list.CompanyName + ",";
-                str += list.Other + ",";
-                str += list.SaleCount + ",";
-                str += list.ReviewCount + ",";
-                str += list.AvgSales + ",";
-                str += list.AvgPepoleCount + ",";
-                str += list.DayJoinCount + ",";
-                str += list.ExpectedJoinCount + ",";
-                str += list.OneDay + ",";
-                str += list.TwoDay + ",";
-                str += list.ThreeDay + ",";
-                str += list.FourDay + ",";
-                str += list.RegData + ",";
-                str += list.URL + ",";
+                str += "\"" + list.KeyWord + "\",";
+                str += "\"" + list.Rank + "\",";
+                str += "\"" + list.CompanyName + "\",";
+                str += "\"" + list.Other + "\",";
+                str += "\"" + list.SaleCount + "\",";
+                str += "\"" + list.ReviewCount + "\",";
+                str += "\"" + list.AvgSales + "\",";
+                str += "\"" + list.AvgPepoleCount + "\",";
+                str += "\"" + list.DayJoinCount + "\",";
+                str += "\"" + list.ExpectedJoinCount + "\",";
+                str += "\"" + list.OneDay + "\",";
+                str += "\"" + list.TwoDay + "\",";
+                str += "\"" + list.ThreeDay + "\",";
+                str += "\"" + list.FourDay + "\",";
+                str += "\"" + list.RegData + "\",";
+                str += "\"" + list.URL + "\",";
                 str += "\n";
 
                 streamWriter.Write(str);
