@@ -2540,10 +2540,9 @@ namespace 경쟁사분석기.ViewModels
                                            {
                                                if (CnameChecked)
                                                {
-                                                   // With the company filter checked, a blank filter
-                                                   // text drops every row. The name itself is not
-                                                   // compared.
-                                                   if (chk_Company.Equals(string.Empty))
+                                                   // With the company filter checked, a row whose
+                                                   // name does not contain the filter text is dropped.
+                                                   if (!lvi.CompanyName.Contains(chk_Company))
                                                        continue;
                                                }
 
