@@ -610,8 +610,8 @@ namespace 경쟁사분석기.ViewModels
         ICommand _GCCollectCommand;
         public ICommand GCCollectCommand
         {
-            // Despite the command name, this runs OpenURL.
-            get { if (_GCCollectCommand == null) _GCCollectCommand = new RelayCommand(param => OpenURL()); return _GCCollectCommand; }
+            // Despite the command name, this runs OpenURL on the row given as the parameter.
+            get { if (_GCCollectCommand == null) _GCCollectCommand = new RelayCommand(param => OpenURL(param)); return _GCCollectCommand; }
         }
 
         ICommand _ChangeCommand;
@@ -1280,9 +1280,9 @@ namespace 경쟁사분석기.ViewModels
         /// <summary>
         /// 재판매 메소드 페이지 이동 상세보기
         /// </summary>
-        public void OpenURL()
+        public void OpenURL(object param)
         {
-            StoreData storeData = new StoreData();
+            StoreData storeData = param as StoreData;
 
             try
             {
