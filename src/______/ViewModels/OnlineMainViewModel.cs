@@ -39,6 +39,10 @@ namespace 경쟁사분석기.ViewModels
         /// </summary>
         Thread lb1Thread;
         /// <summary>
+        /// Lock for AddLog. LogMessageText itself is replaced on every append.
+        /// </summary>
+        readonly object LogLock = new object();
+        /// <summary>
         /// Header set shared by the store-status and channel-view requests. Nothing is added to it
         /// in this class, so those calls send only what WebController adds.
         /// </summary>
@@ -1321,9 +1325,7 @@ namespace 경쟁사분석기.ViewModels
         /// </summary>
         public void AddLog(string Text)
         {
-            // The lock target is the current string instance, and a new instance replaces it on
-            // every append.
-            lock (LogMessageText)
+            lock (LogLock)
             {
                 LogMessageText += "[ " + DateTime.Now.ToString("yyyy.MM.dd HH:mm:ss") + " ] " + Text + "\r";
             }
