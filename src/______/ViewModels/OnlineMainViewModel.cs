@@ -2945,12 +2945,14 @@ namespace 경쟁사분석기.ViewModels
 
         #region lb1
         /// <summary>
-        /// Status blinker. It alternates StateColor every 800 ms and runs until it is aborted.
+        /// Status blinker. It alternates StateColor every 800 ms while the search thread that
+        /// started it runs, or until it is aborted.
         /// </summary>
         public void lb1()
         {
+            Thread worker = Module_Main.Tab1_thr;
             int i = 0;
-            while (true)
+            while (worker.IsAlive)
             {
                 if (i % 2 == 0)
                 {
