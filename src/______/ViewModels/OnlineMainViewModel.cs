@@ -1778,11 +1778,9 @@ namespace 경쟁사분석기.ViewModels
                                        }
                                        else
                                        {
-                                           // If the marker is missing, the whole HTML is left in
-                                           // potalPage_html and JObject.Parse below throws. The
-                                           // outer catch then reports it, and the same page is
-                                           // tried again.
+                                           // If the marker is missing, this keyword ends here.
                                            MessageBox.Show("KEWORD JSON SEARCH  ERROR :: 조회 실패하였습니다.");
+                                           break;
                                        }
                                    }
                                    catch
