@@ -2009,9 +2009,9 @@ namespace 경쟁사분석기.ViewModels
                                                            }
                                                            catch (Exception)
                                                            {
-                                                               // Replaces the whole log with the partial state for
+                                                               // Saves the partial state as an exception file for
                                                                // inspection.
-                                                               LogMessageText = _Test_2.ToString();
+                                                               Module_Main.SaveExceptionMessage(_Test_2.ToString());
                                                            }
                                                        }
                                                    }
@@ -2060,10 +2060,9 @@ namespace 경쟁사분석기.ViewModels
                                                    }
                                                    catch (Exception)
                                                    {
-                                                       // Any other failure replaces the whole log with the
-                                                       // product page HTML.
-                                                       LogMessageText = string.Empty;
-                                                       LogMessageText = get_html.ToString();
+                                                       // Any other failure saves the product page HTML as
+                                                       // an exception file, and Visitor stays empty.
+                                                       Module_Main.SaveExceptionMessage(get_html.ToString());
                                                    }
                                                    #endregion
 
@@ -2297,11 +2296,10 @@ namespace 경쟁사분석기.ViewModels
                                                            }
                                                            catch (Exception e)
                                                            {
-                                                               LogMessageText = string.Empty;
-                                                               LogMessageText = _Test2.ToString();
-                                                               // A parse failure replaces the log with the state
-                                                               // and also shows the exception in a message box,
-                                                               // then tries the next script.
+                                                               Module_Main.SaveExceptionMessage(_Test2.ToString());
+                                                               // A parse failure saves the state as an exception
+                                                               // file and also shows the exception in a message
+                                                               // box, then tries the next script.
                                                                Module_Main.ShowMessageBox(null, e.ToString());
                                                            }
                                                        }
