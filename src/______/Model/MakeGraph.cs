@@ -689,9 +689,8 @@ namespace 경쟁사분석기.Model
         }
 
         /// <summary>
-        /// Bucketing over ExpectedJoinCount, with boundaries from PVisitList. The "no data" check
-        /// below tests DayJoinCount, while the counts themselves run over AllStore on
-        /// ExpectedJoinCount.
+        /// Bucketing over ExpectedJoinCount, with boundaries from PVisitList. Only stores with a
+        /// parsable ExpectedJoinCount take part.
         /// </summary>
         public SeriesCollection PVisitGraph(List<StoreData> AllStore, string KW)
         {
@@ -722,9 +721,7 @@ namespace 경쟁사분석기.Model
                 mainWindowModel.OnlineDataAnaViewModel.Labels = new string[Visit.Count];
                 foreach (int ee in Visit) mainWindowModel.OnlineDataAnaViewModel.Labels[i1++] = ee.ToString();
 
-                // This filter only decides whether the "no data" message is shown. The counts
-                // below do not use tempData.
-                var tempData = AllStore.Where(_k => int.TryParse(_k.DayJoinCount.Replace(",", string.Empty), out y) && _k.KeyWord == KW);
+                var tempData = AllStore.Where(_k => int.TryParse(_k.ExpectedJoinCount.Replace(",", string.Empty), out y) && _k.KeyWord == KW);
                 if (tempData.Count() == 0)
                 {
                     Module_Main.ShowMessageBox("", "데이터가 없습니다.");
@@ -738,15 +735,12 @@ namespace 경쟁사분석기.Model
                     _cnt = R.index;
                     if (_cnt != 0 && _cnt < Visit.Count)
                     {
-                        // Counts run over AllStore, so any store for KW whose ExpectedJoinCount
-                        // fails to parse throws. The catch then makes the whole method return
-                        // null.
-                        if (AllStore.Where(_k => int.Parse(_k.ExpectedJoinCount.Replace(",", string.Empty)) >= Visit[_cnt - 1] && int.Parse(_k.ExpectedJoinCount.Replace(",", string.Empty)) < Visit[_cnt] && _k.KeyWord == KW).Count() != 0)
+                        if (tempData.Where(_k => int.Parse(_k.ExpectedJoinCount.Replace(",", string.Empty)) >= Visit[_cnt - 1] && int.Parse(_k.ExpectedJoinCount.Replace(",", string.Empty)) < Visit[_cnt] && _k.KeyWord == KW).Count() != 0)
                         {
                             SeriesCollection.Add(new RowSeries
                             {
                                 Title = $"{string.Format("{0:#,0}", Visit[_cnt - 1])}이상 {string.Format("{0:#,0}", Visit[_cnt])}미만",
-                                Values = new ChartValues<ObservableValue> { new ObservableValue(AllStore.Where(_k => int.Parse(_k.ExpectedJoinCount.Replace(",", string.Empty)) >= Visit[_cnt - 1] && int.Parse(_k.ExpectedJoinCount.Replace(",", string.Empty)) < Visit[_cnt] && _k.KeyWord == KW).Count()) },
+                                Values = new ChartValues<ObservableValue> { new ObservableValue(tempData.Where(_k => int.Parse(_k.ExpectedJoinCount.Replace(",", string.Empty)) >= Visit[_cnt - 1] && int.Parse(_k.ExpectedJoinCount.Replace(",", string.Empty)) < Visit[_cnt] && _k.KeyWord == KW).Count()) },
                                 LabelPoint = chartPoint => string.Format("{3}이상\n{2}미만({0})", chartPoint.X, chartPoint.Participation, string.Format("{0:#,0}", R.value), string.Format("{0:#,0}", Visit[R.index - 1])),
                                 Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(StoreData.ColorList[_cnt])),
                                 DataLabels = true,
@@ -762,12 +756,12 @@ namespace 경쟁사분석기.Model
                     }
                     else
                     {
-                        if (AllStore.Where(_k => int.Parse(_k.ExpectedJoinCount.Replace(",", string.Empty)) < Visit[0] && _k.KeyWord == KW).Count() != 0)
+                        if (tempData.Where(_k => int.Parse(_k.ExpectedJoinCount.Replace(",", string.Empty)) < Visit[0] && _k.KeyWord == KW).Count() != 0)
                         {
                             SeriesCollection.Add(new RowSeries
                             {
                                 Title = $"{string.Format("{0:#,0}", Visit[0])}미만",
-                                Values = new ChartValues<ObservableValue> { new ObservableValue(AllStore.Where(_k => int.Parse(_k.ExpectedJoinCount.Replace(",", string.Empty)) < Visit[0] && _k.KeyWord == KW).Count()) },
+                                Values = new ChartValues<ObservableValue> { new ObservableValue(tempData.Where(_k => int.Parse(_k.ExpectedJoinCount.Replace(",", string.Empty)) < Visit[0] && _k.KeyWord == KW).Count()) },
                                 LabelPoint = chartPoint => string.Format("{2}미만({0})", chartPoint.X, chartPoint.Participation, string.Format("{0:#,0}", Visit[0])),
                                 Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(StoreData.ColorList[0])),
                                 DataLabels = true,
@@ -783,9 +777,9 @@ namespace 경쟁사분석기.Model
                     }
                 }
 
-                // This top bucket is also counted over AllStore on ExpectedJoinCount, at or above
+                // This top bucket is also counted over tempData on ExpectedJoinCount, at or above
                 // the last boundary.
-                int Cnt = AllStore.Where(_k => int.Parse(_k.ExpectedJoinCount.Replace(",", string.Empty)) >= Visit[Visit.Count - 1] && _k.KeyWord == KW).Count();
+                int Cnt = tempData.Where(_k => int.Parse(_k.ExpectedJoinCount.Replace(",", string.Empty)) >= Visit[Visit.Count - 1] && _k.KeyWord == KW).Count();
                 if (Cnt != 0)
                 {
                     SeriesCollection.Add(new RowSeries
