@@ -820,12 +820,18 @@ namespace 경쟁사분석기.Model
 
             try
             {
+                DateTime d;
                 List<string> Visit = new List<string>();
                 List<string> NewLabels = new List<string>();
-                // All five entries are taken as they are, with no parsing and no early stop, so
-                // the list always has five items.
+                // Reads at most five entries. Reading stops at the first entry that is not a date,
+                // as in the numeric graphs.
                 for (int i = 0; i < 5; i++)
                 {
+                    if (!DateTime.TryParse(mainWindowModel.OnlineDataAnaViewModel.DateList[i], out d))
+                    {
+                        break;
+                    }
+
                     Visit.Add(mainWindowModel.OnlineDataAnaViewModel.DateList[i]);
                 }
 
@@ -839,10 +845,10 @@ namespace 경쟁사분석기.Model
                 mainWindowModel.OnlineDataAnaViewModel.Labels = new string[Visit.Count];
                 foreach (string ee in Visit) mainWindowModel.OnlineDataAnaViewModel.Labels[i1++] = ee.ToString();
 
-                // ToList runs the filter once, and only stores with a non-empty RegData are kept.
-                // An empty result adds no series, and the method returns an empty collection
+                // ToList runs the filter once, and only stores whose RegData parses as a date are
+                // kept. An empty result adds no series, and the method returns an empty collection
                 // rather than null.
-                var tempData = AllStore.Where(_k => !string.IsNullOrEmpty(_k.RegData) && _k.KeyWord == KW).ToList();
+                var tempData = AllStore.Where(_k => DateTime.TryParse(_k.RegData, out d) && _k.KeyWord == KW).ToList();
 
                 int _cnt;
                 _cnt = 0;
