@@ -10,8 +10,6 @@ namespace App
 {
     public sealed partial class SeriesBuilder : ChartBuilderBase
     {
-        private DataSource dataSource;
-
         public LiveCharts.SeriesCollection BuildSeries4(
             List<DataRow> rows, string filterText)
         {

@@ -10,8 +10,6 @@ namespace App
 {
     public sealed partial class SeriesBuilder : ChartBuilderBase
     {
-        private DataSource dataSource;
-
         public SeriesCollection BuildSeries6(List<DataRow> rows, string key)
         {
             RowNameHolder nameHolder = new RowNameHolder();

@@ -11,8 +11,6 @@ namespace App
 {
     public sealed partial class SeriesBuilder : ChartBuilderBase
     {
-        private DataSource dataSource;
-
         /// <summary>
         /// Builds one bar per non-empty range between neighbouring thresholds, plus a remainder
         /// bar. Every failure path returns SeriesDefaults.Value instead of a partial collection.

@@ -11,8 +11,6 @@ namespace App
 {
     public sealed partial class SeriesBuilder : ChartBuilderBase
     {
-        private DataSource dataSource;
-
         /// <summary>
         /// 가격대별 상품 수 그래프 컬렉션 생성
         /// </summary>

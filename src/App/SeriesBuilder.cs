@@ -1,6 +1,6 @@
 namespace App
 {
-	public sealed class SeriesBuilder : ChartBuilderBase
+	public sealed partial class SeriesBuilder : ChartBuilderBase
 	{
 		/// <summary>
 		/// Assigned only in the constructor; never reassigned within this class.
