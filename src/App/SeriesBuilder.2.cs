@@ -83,10 +83,9 @@ namespace App
                         if (count > AppConfig.GetInt(4980))
                         {
                             var series = new RowSeries();
-                            series.Title =
-                                ResourceStrings.Get(22084) +
-                                string.Format(ResourceStrings.Get(22107), column.Context.Points[column.Context.Total]) +
-                                string.Format(ResourceStrings.Get(22107), column.Context.Points[column.Context.Total - AppConfig.GetInt(4984)]);
+                            series.Title = string.Format(ResourceStrings.Get(22084),
+                                string.Format(ResourceStrings.Get(22107), column.Context.Points[column.Context.Total]),
+                                string.Format(ResourceStrings.Get(22107), column.Context.Points[column.Context.Total - AppConfig.GetInt(4984)]));
                             series.Values = new ChartValues<ObservableValue> { new ObservableValue(count) };
                             series.LabelPoint = new Func<ChartPoint, string>(column.BuildRowLabel);
                             // RecordKind must have an entry at index Total for the bar colour.
@@ -100,10 +99,9 @@ namespace App
                             seriesCollection.Add(series);
                             // A label is added only when a series is added, so labels[i] always
                             // names seriesCollection[i].
-                            labels.Add(
-                                ResourceStrings.Get(22084) +
-                                string.Format(ResourceStrings.Get(22107), column.Context.Points[column.Context.Total]) +
-                                string.Format(ResourceStrings.Get(22107), column.Context.Points[column.Context.Total - AppConfig.GetInt(5008)]));
+                            labels.Add(string.Format(ResourceStrings.Get(22084),
+                                string.Format(ResourceStrings.Get(22107), column.Context.Points[column.Context.Total]),
+                                string.Format(ResourceStrings.Get(22107), column.Context.Points[column.Context.Total - AppConfig.GetInt(5008)])));
                         }
                     }
                     else
