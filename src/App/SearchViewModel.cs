@@ -26,6 +26,7 @@ namespace App
         private string filterExpectedJoinCount = ResourceStrings.Get(11474);
         private string filterRegDate = DateTime.Now.ToString(ResourceStrings.Get(12334));
         private Thread searchThread;
+        private readonly object logLock = new object();
         private string visible2 = ResourceStrings.Get(6204);
         private string height = ResourceStrings.Get(11474);
         /// <summary>
@@ -692,14 +693,12 @@ namespace App
 
         /// <summary>
         /// Appends one line made of a prefix, the current time in the configured format, a
-        /// separator, the message and a terminator. The lock is taken on the text value read on
-        /// entry, so LogMessageText must not be null, because locking on null throws
-        /// ArgumentNullException. Assigning through the property raises the change notification, so
-        /// a bound log view refreshes on every call.
+        /// separator, the message and a terminator. The lock is taken on logLock, because the text
+        /// itself is replaced on every call. Assigning through the property raises the change
+        /// notification, so a bound log view refreshes on every call.
         /// </summary>
         public void AppendLog(string message)
         {
-            string logLock = LogMessageText;
             lock (logLock)
             {
                 LogMessageText = LogMessageText
