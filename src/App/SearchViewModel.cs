@@ -351,7 +351,7 @@ namespace App
         public ICommand AllKeyWordDelCommand => _AllKeyWordDelCommand ?? (_AllKeyWordDelCommand = new RelayCommand
             ((object HW) => { ClearFilterResults(); }));
         public ICommand GCCollectCommand => _GCCollectCommand ?? (_GCCollectCommand = new RelayCommand
-            ((object HW) => { OpenSelectedItemLink(); }));
+            ((object HW) => { OpenSelectedItemLink(HW); }));
         public ICommand ChangeCommand => _ChangeCommand ?? (_ChangeCommand = new RelayCommand
             ((object HW) => { N스토어변경(HW); }));
         #endregion
@@ -655,9 +655,9 @@ namespace App
             }
         }
 
-        public void OpenSelectedItemLink()
+        public void OpenSelectedItemLink(object HW)
         {
-            DataRow row = new DataRow();
+            DataRow row = (DataRow)HW;
             try
             {
                 if ((row.Link == string.Empty ? 1 : 0) == AppConfig.ReadInt(2696))
