@@ -1461,8 +1461,16 @@ namespace App
 
         private void SaveOnDispatcher()
         {
-            // The work runs on the UI thread while this worker thread waits for it.
-            Application.Current.Dispatcher.Invoke(new Action(SaveTextFile));
+            // The work runs on the UI thread while this worker thread waits for it. A failure
+            // there is rethrown here and shown with the full exception text.
+            try
+            {
+                Application.Current.Dispatcher.Invoke(new Action(SaveTextFile));
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.ToString());
+            }
         }
 
         /// <summary>
