@@ -1377,38 +1377,44 @@ namespace App
                 (FileAccess)AppConfig.GetInt(4396));
             // Encoding.UTF8 makes StreamWriter write a byte order mark at the start of the file.
             var writer = new StreamWriter(stream, Encoding.UTF8);
-            writer.WriteLine(l);
-            var separator = ResourceStrings.Get(5933);
-            // Column order is StoreName, Column02..Column15, then Url, each followed by the
-            // separator. Values are written as they are.
-            foreach (var row in d)
+            // The finally block releases the file handle even if a write throws.
+            try
             {
-                string line = string.Empty;
-                line = line + row.StoreName + separator;
-                line = line + row.Column02 + separator;
-                line = line + row.Column03 + separator;
-                line = line + row.Column04 + separator;
-                line = line + row.Column05 + separator;
-                line = line + row.Column06 + separator;
-                line = line + row.Column07 + separator;
-                line = line + row.Column08 + separator;
-                line = line + row.Column09 + separator;
-                line = line + row.Column10 + separator;
-                line = line + row.Column11 + separator;
-                line = line + row.Column12 + separator;
-                line = line + row.Column13 + separator;
-                line = line + row.Column14 + separator;
-                line = line + row.Column15 + separator;
-                line = line + row.Url + separator;
-                // A fixed resource text closes every line, after the separator that follows Url.
-                line = line + ResourceStrings.Get(5927);
-                writer.WriteLine(line);
+                writer.WriteLine(l);
+                var separator = ResourceStrings.Get(5933);
+                // Column order is StoreName, Column02..Column15, then Url, each followed by the
+                // separator. Values are written as they are.
+                foreach (var row in d)
+                {
+                    string line = string.Empty;
+                    line = line + row.StoreName + separator;
+                    line = line + row.Column02 + separator;
+                    line = line + row.Column03 + separator;
+                    line = line + row.Column04 + separator;
+                    line = line + row.Column05 + separator;
+                    line = line + row.Column06 + separator;
+                    line = line + row.Column07 + separator;
+                    line = line + row.Column08 + separator;
+                    line = line + row.Column09 + separator;
+                    line = line + row.Column10 + separator;
+                    line = line + row.Column11 + separator;
+                    line = line + row.Column12 + separator;
+                    line = line + row.Column13 + separator;
+                    line = line + row.Column14 + separator;
+                    line = line + row.Column15 + separator;
+                    line = line + row.Url + separator;
+                    // A fixed resource text closes every line, after the separator that follows Url.
+                    line = line + ResourceStrings.Get(5927);
+                    writer.WriteLine(line);
+                }
             }
-
-            // Closing the writer flushes it and also closes the stream, so the second close has no
-            // further effect.
-            writer.Close();
-            stream.Close();
+            finally
+            {
+                // Closing the writer flushes it and also closes the stream, so the second close has
+                // no further effect.
+                writer.Close();
+                stream.Close();
+            }
         }
 
         /// <summary>
