@@ -613,14 +613,13 @@ namespace App
 				SingletonHolder32.Invoke(this, (InstanceHolder0302.Call(InstanceHolder0702.Invoke(this)) + SharedHolder055.Call(InstanceHolder0702.Invoke(this))) / AppConfig.GetInt(1844));
 				double d = InstanceHolder0433.Call(InstanceHolder0702.Invoke(this));
 				double e = OptionR.Call(InstanceHolder0702.Invoke(this));
-				// l is the sum of the two values read just above. If both are zero, the double
-				// division below gives NaN instead of throwing, and that NaN is what gets rounded
-				// and published.
+				// l is the sum of the two values read just above. If both are zero, both shares
+				// are 0 rather than the NaN that the division would give.
 				double l = InstanceHolder0433.Call(InstanceHolder0702.Invoke(this)) + OptionR.Call(InstanceHolder0702.Invoke(this));
 				// Each of d and e becomes its share of l, times its own config factor. For
 				// example, d = 30 and e = 70 give shares 0.3 and 0.7 before scaling.
-				d = InstanceHolder1042.Invoke(d * AppConfig.GetDouble(1848) / l);
-				e = InstanceHolder1042.Invoke(e * AppConfig.GetDouble(1856) / l);
+				d = InstanceHolder1042.Invoke(l == 0 ? 0 : d * AppConfig.GetDouble(1848) / l);
+				e = InstanceHolder1042.Invoke(l == 0 ? 0 : e * AppConfig.GetDouble(1856) / l);
 				// This value is set first, before the two share-based values below are published.
 				InstanceHolder1443.Invoke(this, AppConfig.GetInt(1864));
 				// This figure is the configured total minus the rounded e. It should stay the
