@@ -869,8 +869,8 @@ namespace App
 							{
 								string u = s[t];
 								// A value is added only when the test result equals the configured
-								// flag. Skipped values leave no empty column, so later values move
-								// left.
+								// flag. A skipped value still gets its separator, so later values
+								// keep their columns.
 								if ((InstanceHolder99.Invoke(SharedHolder072.Call(u)) ? 1 : 0) == AppConfig.GetInt(2016))
 								{
 									// Each value has the text resources 5924, 5927, 5930 and 5933
@@ -879,12 +879,16 @@ namespace App
 									// a product name with either one cannot shift the columns.
 									p = SharedHolder059.Invoke(p, InstanceHolder1083.Call(InstanceHolder1083.Call(InstanceHolder1083.Call(InstanceHolder1083.Call(u, ResourceStrings.GetString(5924), ""), ResourceStrings.GetString(5927), ""), ResourceStrings.GetString(5930), ""), ResourceStrings.GetString(5933), ""), ResourceStrings.GetString(5933));
 								}
+								else
+								{
+									p += ResourceStrings.GetString(5933);
+								}
 							}
 							// The row ends with resource 5927. That text was stripped from every
 							// value, so it appears only here.
 							p = InstanceHolder0362.Invoke(p, ResourceStrings.GetString(5927));
 							// The row is written only if the joined text passes the same test used
-							// for each value. A row whose values were all skipped is dropped.
+							// for each value.
 							if ((InstanceHolder99.Invoke(SharedHolder072.Call(p)) ? 1 : 0) == AppConfig.GetInt(2024))
 							{
 								SelfHolder021.Invoke(d, p, StaticHolder090.Invoke(AppConfig.GetInt(2028) != 0));
