@@ -1248,13 +1248,13 @@ namespace App
                 {
                     // All true flags run their builders in this order, and each result overwrites
                     // the last. If several are on, IsBuy wins, then IsPVisit, and so on upward.
-                    if (IsReview) result = chartBuilder.BuildSeries6(chartPoints, customer.KW);
-                    if (IsAvgAmt) result = chartBuilder.BuildSeries3(chartPoints, customer.KW);
-                    if (IsAvgBuy) result = chartBuilder.BuildSeries4(chartPoints, customer.KW);
-                    if (IsRegedit) result = chartBuilder.BuildSeries5(chartPoints, customer.KW);
-                    if (IsVisit) result = chartBuilder.BuildSeries7(chartPoints, customer.KW);
-                    if (IsPVisit) result = chartBuilder.BuildSeries(chartPoints, customer.KW);
-                    if (IsBuy) result = chartBuilder.BuildSeries2(chartPoints, customer.KW);
+                    if (IsReview) result = chartBuilder.ReviewGraph(chartPoints, customer.KW);
+                    if (IsAvgAmt) result = chartBuilder.AvgSellGraph(chartPoints, customer.KW);
+                    if (IsAvgBuy) result = chartBuilder.AvgSellCntGraph(chartPoints, customer.KW);
+                    if (IsRegedit) result = chartBuilder.RegitGraph(chartPoints, customer.KW);
+                    if (IsVisit) result = chartBuilder.VisitGraph(chartPoints, customer.KW);
+                    if (IsPVisit) result = chartBuilder.PVisitGraph(chartPoints, customer.KW);
+                    if (IsBuy) result = chartBuilder.BuyGraph(chartPoints, customer.KW);
                     SeriesCollection = result;
                 }));
             }

@@ -10,12 +10,10 @@ namespace App
 {
     public sealed partial class SeriesBuilder : ChartBuilderBase
     {
-        private DataSource dataSource;
-
         /// <summary>
         /// Returns one row series per non-empty band, and the band titles become Settings.Labels.
         /// </summary>
-        public SeriesCollection BuildSeries(List<DataRow> competitors, string filter)
+        public SeriesCollection PVisitGraph(List<DataRow> competitors, string filter)
         {
             LabelFilterScope scope = new LabelFilterScope();
             scope.Filter = filter;

@@ -11,14 +11,12 @@ namespace App
 {
     public sealed partial class SeriesBuilder : ChartBuilderBase
     {
-        private DataSource dataSource;
-
         /// <summary>
         /// Builds one horizontal bar per rank group: an optional leading group, one bar per pair of
         /// neighbouring limits, and a trailing group past the last limit. Groups with no matching
         /// rows get no bar. Returns null on any failure.
         /// </summary>
-        public SeriesCollection BuildSeries2(List<DataRow> d, string e) // 순위 그래프 연산
+        public SeriesCollection BuyGraph(List<DataRow> d, string e) // 순위 그래프 연산
         {
             KeyHolder keyHolder = new KeyHolder();
             keyHolder.Key = e;

@@ -10,7 +10,7 @@ namespace App
 {
     public sealed partial class SeriesBuilder : ChartBuilderBase
     {
-        public SeriesCollection BuildSeries6(List<DataRow> rows, string key)
+        public SeriesCollection ReviewGraph(List<DataRow> rows, string key)
         {
             RowNameHolder nameHolder = new RowNameHolder();
             nameHolder.Text = key;

@@ -14,7 +14,7 @@ namespace App
         /// <summary>
         /// 가격대별 상품 수 그래프 컬렉션 생성
         /// </summary>
-        public SeriesCollection BuildSeries5(List<DataRow> products, string targetKeyword)
+        public SeriesCollection RegitGraph(List<DataRow> products, string targetKeyword)
         {
             // The keyword is stored on the lookup so that MatchesFilter can narrow the products to
             // this keyword before any band is counted.

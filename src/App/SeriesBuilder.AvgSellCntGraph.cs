@@ -10,7 +10,7 @@ namespace App
 {
     public sealed partial class SeriesBuilder : ChartBuilderBase
     {
-        public LiveCharts.SeriesCollection BuildSeries4(
+        public LiveCharts.SeriesCollection AvgSellCntGraph(
             List<DataRow> rows, string filterText)
         {
             var seriesContext = new SeriesContext();

@@ -15,7 +15,7 @@ namespace App
         /// Builds one bar per non-empty range between neighbouring thresholds, plus a remainder
         /// bar. Every failure path returns SeriesDefaults.Value instead of a partial collection.
         /// </summary>
-        public SeriesCollection BuildSeries3(List<DataRow> 필터된_상품목록, string text)
+        public SeriesCollection AvgSellGraph(List<DataRow> 필터된_상품목록, string text)
         {
             SeriesContext2 seriesContext = new SeriesContext2();
             seriesContext.Text = text;
