@@ -6,15 +6,15 @@ using System.Windows.Media.Effects;
 namespace App
 {
     /// <summary>
-    /// Choices for the review filter. The starting selection reads the same resource string as the
+    /// Choices for the search filter. The starting selection reads the same resource string as the
     /// first list entry, so the two stay equal.
     /// </summary>
-    public sealed class ReviewFilterOptions : ChartBuilderBase
+    public sealed class SearchFilterOption : ChartBuilderBase
     {
         private string _selectedFilterOption;
         private List<string> _filterOption;
 
-        public ReviewFilterOptions()
+        public SearchFilterOption()
         {
             this._selectedFilterOption = ResourceStrings.Get(11965);
             // Keep the first entry the same as the default selection set above.

@@ -50,7 +50,7 @@ namespace App
         private ObservableCollection<ResultRow> pageList = new ObservableCollection<ResultRow>();
         private ObservableCollection<DataRow> searchItem = new ObservableCollection<DataRow>();
         private ObservableCollection<SearchFilterItem> keyWordList = new ObservableCollection<SearchFilterItem>();
-        private ReviewFilterOptions searchFilterData = new ReviewFilterOptions();
+        private SearchFilterOption searchFilterData = new SearchFilterOption();
         private MultiOptionSelector searchMultiOptionData = new MultiOptionSelector();
         private PageRangeOptions searchPageData = new PageRangeOptions();
         private string logMessageText = string.Empty;
@@ -222,7 +222,7 @@ namespace App
             get { return keyWordList; }
             set { keyWordList = value; OnPropertyChanged(ResourceStrings.Get(9097)); }
         }
-        public ReviewFilterOptions SearchFilterData
+        public SearchFilterOption SearchFilterData
         {
             get { return searchFilterData; }
             set { searchFilterData = value; OnPropertyChanged(ResourceStrings.Get(9120)); }
