@@ -13,7 +13,7 @@ using LiveCharts;
 
 namespace App
 {
-    public sealed partial class AnalysisViewModel : ChartBuilderBase, INamed
+    public sealed partial class AnalysisViewModel : ChartBuilderBase, IPageViewModel
     {
         private ICommand _changePageCommand;
 

@@ -6,7 +6,7 @@ using System.Threading;
 using System.Windows.Input;
 namespace App
 {
-	public sealed partial class ProductDashboardViewModel : ChartBuilderBase, INamed
+	public sealed partial class ProductDashboardViewModel : ChartBuilderBase, IPageViewModel
 	{
 		private DataSource _mainMessageBox;
 		private bool _isInitialize;

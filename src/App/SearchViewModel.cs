@@ -12,7 +12,7 @@ using System.Windows.Media;
 
 namespace App
 {
-    public sealed partial class SearchViewModel : ChartBuilderBase, INamed
+    public sealed partial class SearchViewModel : ChartBuilderBase, IPageViewModel
     {
         #region 변수
         private Dictionary<string, string> query = new Dictionary<string, string>();

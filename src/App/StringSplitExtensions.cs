@@ -24,7 +24,7 @@ namespace App
 			return InstanceHolder1043.Split(source, separators, (System.StringSplitOptions)AppConfig.ReadInt(3088));
 		}
 	}
-	public sealed class NameProvider : ChartBuilderBase, INamed
+	public sealed class NameProvider : ChartBuilderBase, IPageViewModel
 	{
 		public NameProvider()
 		{
