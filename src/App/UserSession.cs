@@ -9,7 +9,7 @@ namespace App
     public sealed class UserSession
     {
         /// <summary>
-        /// Every text field starts empty rather than null, which matches what ValidateEnvironment
+        /// Every text field starts empty rather than null, which matches what Reset
         /// writes back when the session is reset.
         /// </summary>
         private string _md_idx = String.Empty;
@@ -27,7 +27,7 @@ namespace App
         protected string SessionKey = String.Empty;
 
         /// <summary>
-        /// A plain field rather than a property. ValidateEnvironment sets it back to false.
+        /// A plain field rather than a property. Reset sets it back to false.
         /// </summary>
         public bool IsVerified = false;
 
@@ -113,11 +113,11 @@ namespace App
         }
 
         /// <summary>
-        /// Resets the session rather than checking it. It empties every text field through its
+        /// Resets the session. It empties every text field through its
         /// property and marks the session unverified. Cookies and pc_name are left as they are, so
         /// the same cookie container and PC name carry over to whatever runs next.
         /// </summary>
-        public void ValidateEnvironment()
+        public void Reset()
         {
             this.md_idx = String.Empty;
             this.m_idx = String.Empty;
