@@ -34,10 +34,10 @@ namespace 경쟁사분석기.ViewModels
     {
         #region Extract Library
         /// <summary>
-        /// Background thread running lb1, which blinks the status colour. SearchStop aborts it
+        /// Background thread running BlinkStateColor, which blinks the status colour. SearchStop aborts it
         /// together with the search thread.
         /// </summary>
-        Thread lb1Thread;
+        Thread blinkThread;
         /// <summary>
         /// Lock for AddLog. LogMessageText itself is replaced on every append.
         /// </summary>
@@ -1690,10 +1690,9 @@ namespace 경쟁사분석기.ViewModels
                    // Running count of rows added across all keywords. Page index = _cnt / 50; for
                    // example, _cnt = 120 goes to Allstores[2], shown as page 3.
                    int _cnt = 0;
-                   ThreadStart ts = new ThreadStart(lb1);
-                   lb1Thread = new Thread(ts);
-                   lb1Thread.IsBackground = true;
-                   lb1Thread.Start();
+                   blinkThread = new Thread(BlinkStateColor);
+                   blinkThread.IsBackground = true;
+                   blinkThread.Start();
 
                    for (int i = 0; i < KeyWordList.Count; i++)
                    {
@@ -2850,7 +2849,7 @@ namespace 경쟁사분석기.ViewModels
             if (!IsAliveCurrentWorker())
             {
 
-                lb1Thread.Abort();
+                blinkThread.Abort();
                 Module_Main.Tab1_thr.Abort();
                 Module_Main.Tab1_thr.Join();
 
@@ -2939,12 +2938,12 @@ namespace 경쟁사분석기.ViewModels
 
         #endregion
 
-        #region lb1
+        #region BlinkStateColor
         /// <summary>
         /// Status blinker. It alternates StateColor every 800 ms while the search thread that
         /// started it runs, or until it is aborted.
         /// </summary>
-        public void lb1()
+        public void BlinkStateColor()
         {
             Thread worker = Module_Main.Tab1_thr;
             int i = 0;
