@@ -1470,10 +1470,10 @@ namespace 경쟁사분석기.ViewModels
         }
 
         /// <summary>
-        /// The name reads inverted. This returns false while the search thread exists and is alive,
-        /// and true when no search is running.
+        /// Returns false while the search thread exists and is alive, and true when no search is
+        /// running.
         /// </summary>
-        public bool IsAliveCurrentWorker()
+        public bool IsCurrentWorkerIdle()
         {
             if (Module_Main.Tab1_thr != null && Module_Main.Tab1_thr.IsAlive)
                 return false;
@@ -1517,7 +1517,7 @@ namespace 경쟁사분석기.ViewModels
         {
             if (Module_Main.IsWorking(1)) return;
 
-            if (!IsAliveCurrentWorker())
+            if (!IsCurrentWorkerIdle())
             {
                 Module_Main.ShowMessageBox(null, "이미 추출 작업이 진행 중입니다.");
                 return;
@@ -2846,7 +2846,7 @@ namespace 경쟁사분석기.ViewModels
         /// </summary>
         public void SearchStop()
         {
-            if (!IsAliveCurrentWorker())
+            if (!IsCurrentWorkerIdle())
             {
 
                 blinkThread.Abort();
