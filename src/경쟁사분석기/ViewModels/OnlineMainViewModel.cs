@@ -611,11 +611,11 @@ namespace 경쟁사분석기.ViewModels
 
         #endregion
 
-        ICommand _GCCollectCommand;
-        public ICommand GCCollectCommand
+        ICommand _OpenURLCommand;
+        public ICommand OpenURLCommand
         {
-            // Despite the command name, this runs OpenURL on the row given as the parameter.
-            get { if (_GCCollectCommand == null) _GCCollectCommand = new RelayCommand(param => OpenURL(param)); return _GCCollectCommand; }
+            // Runs OpenURL on the row given as the parameter.
+            get { if (_OpenURLCommand == null) _OpenURLCommand = new RelayCommand(param => OpenURL(param)); return _OpenURLCommand; }
         }
 
         ICommand _ChangeCommand;
