@@ -84,7 +84,7 @@ namespace App
         private ICommand _ClipboardKeywordAddCommand;
         private ICommand _SelectKeywordDelCommand;
         private ICommand _AllKeyWordDelCommand;
-        private ICommand _GCCollectCommand;
+        private ICommand _OpenURLCommand;
         private ICommand _ChangeCommand;
         private int AutoTypeNumber = AppConfig.ReadInt(3060);
         private string keyWordText = string.Empty;
@@ -350,7 +350,7 @@ namespace App
             ((object HW) => { DeleteSelectedKeywords(); }));
         public ICommand AllKeyWordDelCommand => _AllKeyWordDelCommand ?? (_AllKeyWordDelCommand = new RelayCommand
             ((object HW) => { ClearFilterResults(); }));
-        public ICommand GCCollectCommand => _GCCollectCommand ?? (_GCCollectCommand = new RelayCommand
+        public ICommand OpenURLCommand => _OpenURLCommand ?? (_OpenURLCommand = new RelayCommand
             ((object HW) => { OpenSelectedItemLink(HW); }));
         public ICommand ChangeCommand => _ChangeCommand ?? (_ChangeCommand = new RelayCommand
             ((object HW) => { N스토어변경(HW); }));
