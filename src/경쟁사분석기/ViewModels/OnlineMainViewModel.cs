@@ -1934,14 +1934,14 @@ namespace 경쟁사분석기.ViewModels
                                                    HtmlDocument doc_main = new HtmlDocument();
                                                    doc_main.LoadHtml(get_html);
 
-                                                   JObject _Test_2 = new JObject();
+                                                   JObject productJson = new JObject();
                                                    // If the page carries schema.org ld+json, its
                                                    // offers.url replaces the listing link as the row
                                                    // URL.
                                                    if (doc_main.DocumentNode.SelectSingleNode("//script[@type='application/ld+json']") != null)
                                                    {
-                                                       _Test_2 = JObject.Parse(doc_main.DocumentNode.SelectSingleNode("//script[@type='application/ld+json']").InnerHtml);
-                                                       chk_Website = _Test_2["offers"]["url"].ToString();
+                                                       productJson = JObject.Parse(doc_main.DocumentNode.SelectSingleNode("//script[@type='application/ld+json']").InnerHtml);
+                                                       chk_Website = productJson["offers"]["url"].ToString();
                                                    }
 
                                                    foreach (HtmlNode ptr in doc_main.DocumentNode.SelectNodes("//script"))
@@ -1954,23 +1954,23 @@ namespace 경쟁사분석기.ViewModels
                                                        {
                                                            try
                                                            {
-                                                               _Test_2 = JObject.Parse(ptr.InnerText.Replace("window.__PRELOADED_STATE__=", ""));
+                                                               productJson = JObject.Parse(ptr.InnerText.Replace("window.__PRELOADED_STATE__=", ""));
                                                                JArray deliverTime = new JArray();
 
                                                                // Product-level lead times are preferred, with
                                                                // seller-level ones as the fallback. If neither
                                                                // exists, the array stays empty and the day counts
                                                                // stay blank.
-                                                               if (_Test_2["product"]["A"]["productDeliveryLeadTimes"] != null)
+                                                               if (productJson["product"]["A"]["productDeliveryLeadTimes"] != null)
                                                                {
-                                                                   deliverTime = (_Test_2["product"]["A"]["productDeliveryLeadTimes"]) as JArray;
+                                                                   deliverTime = productJson["product"]["A"]["productDeliveryLeadTimes"] as JArray;
                                                                }
-                                                               else if (_Test_2["product"]["A"]["sellerDeliveryLeadTimes"] != null)
+                                                               else if (productJson["product"]["A"]["sellerDeliveryLeadTimes"] != null)
                                                                {
-                                                                   deliverTime = (_Test_2["product"]["A"]["sellerDeliveryLeadTimes"]) as JArray;
+                                                                   deliverTime = productJson["product"]["A"]["sellerDeliveryLeadTimes"] as JArray;
                                                                }
 
-                                                               chk_onPrice = int.Parse(_Test_2["product"]["A"]["benefitsView"]["discountedSalePrice"].ToString());
+                                                               chk_onPrice = int.Parse(productJson["product"]["A"]["benefitsView"]["discountedSalePrice"].ToString());
                                                                foreach (JToken item in deliverTime)
                                                                {
                                                                    // rangeNumberText "1" to "4" select the four day
@@ -2010,7 +2010,7 @@ namespace 경쟁사분석기.ViewModels
                                                            {
                                                                // Saves the partial state as an exception file for
                                                                // inspection.
-                                                               Module_Main.SaveExceptionMessage(_Test_2.ToString());
+                                                               Module_Main.SaveExceptionMessage(productJson.ToString());
                                                            }
                                                        }
                                                    }
@@ -2030,9 +2030,9 @@ namespace 경쟁사분석기.ViewModels
                                                        ourSeller = Visit_Cnt.strSplit("\"nSellerShopNo\" : ")[1].Split(',')[0].Trim();
                                                        Visit_Cnt = WebController.GET("https://smartstore.naver.com/main/ajax/status?sellerShopNo=" + ourSeller, Encoding.UTF8, null, DIC_HEADER);
 
-                                                       JObject _Test = JObject.Parse(Visit_Cnt);
+                                                       JObject visitJson = JObject.Parse(Visit_Cnt);
 
-                                                       Visitor = _Test["htReturnValue"]["today"].ToString();
+                                                       Visitor = visitJson["htReturnValue"]["today"].ToString();
                                                    }
                                                    catch (ThreadAbortException)
                                                    {
@@ -2045,10 +2045,10 @@ namespace 경쟁사분석기.ViewModels
                                                            HtmlDocument doc2_main = new HtmlDocument();
                                                            doc2_main.LoadHtml(Visit_Cnt);
 
-                                                           Visit_Cnt = WebController.GET("https://shopping.naver.com/v1/channels/"+ _Test_2["product"]["A"]["channel"]["channelNo"].ToString() +"/view", Encoding.UTF8, null, DIC_HEADER);
+                                                           Visit_Cnt = WebController.GET("https://shopping.naver.com/v1/channels/"+ productJson["product"]["A"]["channel"]["channelNo"].ToString() +"/view", Encoding.UTF8, null, DIC_HEADER);
 
-                                                           JObject _Test = JObject.Parse(Visit_Cnt);
-                                                           Visitor = _Test["viewCount"].ToString();
+                                                           JObject visitJson = JObject.Parse(Visit_Cnt);
+                                                           Visitor = visitJson["viewCount"].ToString();
                                                        }
                                                        catch
                                                        {
@@ -2166,16 +2166,16 @@ namespace 경쟁사분석기.ViewModels
                                                {
                                                    storeID = store_raw.strSplit("\"nSellerShopNo\" : ")[1].Split(',')[0].Trim();
                                                    store_raw = WebController.GET("https://smartstore.naver.com/main/ajax/status?sellerShopNo=" + storeID, Encoding.UTF8, null, DIC_HEADER);
-                                                   JObject _Test = JObject.Parse(store_raw);
-                                                   Visitor = _Test["htReturnValue"]["today"].ToString();
+                                                   JObject visitJson = JObject.Parse(store_raw);
+                                                   Visitor = visitJson["htReturnValue"]["today"].ToString();
                                                    goExcept = true; 
                                                }
                                                else if(store_raw.Contains(":{\"storeId\":\""))
                                                {
                                                    storeID = store_raw.strSplit(":{\"storeId\":\"")[1].Split('"')[0].Trim();
                                                    store_raw = WebController.GET("https://shopping.naver.com/v1/channels/"+storeID+"/view", Encoding.UTF8, null, DIC_HEADER);
-                                                   JObject _Test = JObject.Parse(store_raw);
-                                                   Visitor = _Test["viewCount"].ToString();
+                                                   JObject visitJson = JObject.Parse(store_raw);
+                                                   Visitor = visitJson["viewCount"].ToString();
                                                    goExcept = true;
                                                }
                                                else
@@ -2213,8 +2213,8 @@ namespace 경쟁사분석기.ViewModels
                                                                        if (EventText.Contains("핫딜")) EventText = "핫딜(스토어)";
                                                                        
                                                                        store_raw = WebController.GET("https://shopping.naver.com/v1/channels/" + item["mallSeq"].ToString() + "/view", Encoding.UTF8, null, DIC_HEADER);
-                                                                       JObject _Test = JObject.Parse(store_raw);
-                                                                       Visitor = _Test["viewCount"].ToString();
+                                                                       JObject visitJson = JObject.Parse(store_raw);
+                                                                       Visitor = visitJson["viewCount"].ToString();
 
                                                                        // The status response is fetched but its value is
                                                                        // not read.
@@ -2231,13 +2231,13 @@ namespace 경쟁사분석기.ViewModels
 
                                                if (goExcept)
                                                {
-                                                   JObject _Test2 = new JObject();
+                                                   JObject productJson = new JObject();
                                                    // With an id found, the company name, sales,
                                                    // reviews, price, registration date and delivery
                                                    // counts are all taken from the product state,
                                                    // overriding the catalogue values.
-                                                   _Test2 = JObject.Parse(nd.DocumentNode.SelectSingleNode("//script[@type='application/ld+json']").InnerHtml);
-                                                   chk_Website = _Test2["offers"]["url"].ToString();
+                                                   productJson = JObject.Parse(nd.DocumentNode.SelectSingleNode("//script[@type='application/ld+json']").InnerHtml);
+                                                   chk_Website = productJson["offers"]["url"].ToString();
 
                                                    foreach (HtmlNode ptr in nd.DocumentNode.SelectNodes("//script"))
                                                    {
@@ -2245,26 +2245,26 @@ namespace 경쟁사분석기.ViewModels
                                                        {
                                                            try
                                                            {
-                                                               _Test2 = JObject.Parse(ptr.InnerText.Replace("window.__PRELOADED_STATE__=", ""));
+                                                               productJson = JObject.Parse(ptr.InnerText.Replace("window.__PRELOADED_STATE__=", ""));
                                                                JArray deliverTime = new JArray();
 
-                                                               CompanyName = _Test2["product"]["A"]["channel"]["channelName"].ToString();
-                                                               chk_Count = _Test2["product"]["A"]["saleAmount"]["cumulationSaleCount"].ToString();
-                                                               chk_Comment = _Test2["product"]["A"]["reviewAmount"]["totalReviewCount"].ToString();
+                                                               CompanyName = productJson["product"]["A"]["channel"]["channelName"].ToString();
+                                                               chk_Count = productJson["product"]["A"]["saleAmount"]["cumulationSaleCount"].ToString();
+                                                               chk_Comment = productJson["product"]["A"]["reviewAmount"]["totalReviewCount"].ToString();
 
-                                                               chk_onPrice = int.Parse(_Test2["product"]["A"]["benefitsView"]["discountedSalePrice"].ToString());
+                                                               chk_onPrice = int.Parse(productJson["product"]["A"]["benefitsView"]["discountedSalePrice"].ToString());
                                                                // The display date is preferred, with regDate as the
                                                                // fallback.
-                                                               if (_Test2["product"]["A"]["epInfo"]["dispalyDate"] != null) chk_Goods_type = _Test2["product"]["A"]["epInfo"]["dispalyDate"].ToString();
-                                                               else chk_Goods_type = _Test2["product"]["A"]["regDate"].ToString();
+                                                               if (productJson["product"]["A"]["epInfo"]["dispalyDate"] != null) chk_Goods_type = productJson["product"]["A"]["epInfo"]["dispalyDate"].ToString();
+                                                               else chk_Goods_type = productJson["product"]["A"]["regDate"].ToString();
 
-                                                               if (_Test2["product"]["A"]["productDeliveryLeadTimes"] != null)
+                                                               if (productJson["product"]["A"]["productDeliveryLeadTimes"] != null)
                                                                {
-                                                                   deliverTime = (_Test2["product"]["A"]["productDeliveryLeadTimes"]) as JArray;
+                                                                   deliverTime = productJson["product"]["A"]["productDeliveryLeadTimes"] as JArray;
                                                                }
-                                                               else if (_Test2["product"]["A"]["sellerDeliveryLeadTimes"] != null)
+                                                               else if (productJson["product"]["A"]["sellerDeliveryLeadTimes"] != null)
                                                                {
-                                                                   deliverTime = (_Test2["product"]["A"]["sellerDeliveryLeadTimes"]) as JArray;
+                                                                   deliverTime = productJson["product"]["A"]["sellerDeliveryLeadTimes"] as JArray;
                                                                }
 
                                                                foreach (JToken item in deliverTime)
@@ -2295,7 +2295,7 @@ namespace 경쟁사분석기.ViewModels
                                                            }
                                                            catch (Exception e)
                                                            {
-                                                               Module_Main.SaveExceptionMessage(_Test2.ToString());
+                                                               Module_Main.SaveExceptionMessage(productJson.ToString());
                                                                // A parse failure saves the state as an exception
                                                                // file and also shows the exception in a message
                                                                // box, then tries the next script.
