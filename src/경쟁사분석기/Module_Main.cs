@@ -381,7 +381,7 @@ namespace 경쟁사분석기
 
 
             }
-            catch (Exception er)
+            catch (Exception)
             {
                 _MainWindow.Dispatcher.Invoke(new Action(() =>
                 {
@@ -424,7 +424,7 @@ namespace 경쟁사분석기
 
 
             }
-            catch (Exception er)
+            catch (Exception)
             {
                 _MainWindow.Dispatcher.Invoke(new Action(() =>
                 {

@@ -834,7 +834,6 @@ namespace 경쟁사분석기.ViewModels
                 }
 
                 for (int i = 0; i < PageList.Count(); i++) PageList[i].BackColor = "Transparent";
-                Page page = new Page();
                 PageList.Clear();
 
                 Page nPage = new Page();
@@ -881,7 +880,6 @@ namespace 경쟁사분석기.ViewModels
                 }
 
                 for (int i = 0; i < PageList.Count(); i++) PageList[i].BackColor = "Transparent";
-                Page page = new Page();
                 PageList.Clear();
 
                 Page nPage = new Page();
@@ -949,8 +947,6 @@ namespace 경쟁사분석기.ViewModels
                         }
                     }
 
-                    Page nPage = new Page();
-
                     // num stays below 2 when no button to the left could take the mark, so the
                     // mark falls back to page 1.
                     if (num != 2)
@@ -1005,8 +1001,6 @@ namespace 경쟁사분석기.ViewModels
                             }
                         }
                     }
-
-                    Page nPage = new Page();
 
                     // No later button could take the mark, so mark and show the last numbered
                     // button.
@@ -1292,8 +1286,7 @@ namespace 경쟁사분석기.ViewModels
             {
                 if (!storeData.URL.Equals(string.Empty))
                 {
-                    string url = storeData.URL.ToString();
-                    Process.Start(url);
+                    Process.Start(storeData.URL);
                 }
             }
             catch
@@ -1350,7 +1343,6 @@ namespace 경쟁사분석기.ViewModels
                     int num = 1;
                     foreach (KeyWordData item in _SelectItem)
                     {
-                        KeyWordData kd = item;
                         item.Num = num++;
                         KeyWordList.Add(item);
                     }
@@ -1433,10 +1425,8 @@ namespace 경쟁사분석기.ViewModels
                 _openFile.Filter = "허용파일 (*.txt, *csv)|*.txt;*.csv";
                 if (_openFile.ShowDialog() == DialogResult.OK)
                 {
-                    Encoding encod = Encoding.UTF8;
-
                     FileStream fileStream = new FileStream(_openFile.FileName, FileMode.Open, FileAccess.Read);
-                    StreamReader streamReader = new StreamReader(fileStream, encod);
+                    StreamReader streamReader = new StreamReader(fileStream, Encoding.UTF8);
                     string temp = "";
                     ArrayList arrayList = new ArrayList();
 
@@ -1629,7 +1619,6 @@ namespace 경쟁사분석기.ViewModels
                 MultiOptionSort = "LOW_PRICE";
             }
 
-            StoreData lviData = new StoreData();
             foreach (KeyWordData _keyword in KeyWordList)
             {
                 _keyword.Visible1 = "Visible";
@@ -1639,7 +1628,6 @@ namespace 경쟁사분석기.ViewModels
 
 
 
-            List<string> URLlist = new List<string>();
             string chk_Company = string.Empty;
             int chk_ALL_Sellcnt = 0;
             int chk_Reviewcnt = 0;
@@ -1822,7 +1810,6 @@ namespace 경쟁사분석기.ViewModels
                                        return;
                                    }
 
-                                   JArray temp_PotalPage_Class  = new JArray();
                                    JArray PotalPage_Class = new JArray();
 
                                    try
@@ -1834,7 +1821,7 @@ namespace 경쟁사분석기.ViewModels
                                                // compositeProducts.list is the list of result items
                                                // for this page. Any failure leaves an empty array,
                                                // and the page is then counted as done with no rows.
-                                               temp_PotalPage_Class = JArray.Parse(_Root["compositeProducts"]["list"].ToString());
+                                               PotalPage_Class = JArray.Parse(_Root["compositeProducts"]["list"].ToString());
                                            }
                                        }
                                    }
@@ -1842,8 +1829,6 @@ namespace 경쟁사분석기.ViewModels
                                    {
 
                                    }
-
-                                   PotalPage_Class = temp_PotalPage_Class;
 
                                    for (int Number = 0; Number < PotalPage_Class.Count; Number++)
                                    {
@@ -2042,9 +2027,6 @@ namespace 경쟁사분석기.ViewModels
                                                    {
                                                        try
                                                        {
-                                                           HtmlDocument doc2_main = new HtmlDocument();
-                                                           doc2_main.LoadHtml(Visit_Cnt);
-
                                                            Visit_Cnt = WebController.GET("https://shopping.naver.com/v1/channels/"+ productJson["product"]["A"]["channel"]["channelNo"].ToString() +"/view", Encoding.UTF8, null, DIC_HEADER);
 
                                                            JObject visitJson = JObject.Parse(Visit_Cnt);
@@ -2218,7 +2200,7 @@ namespace 경쟁사분석기.ViewModels
 
                                                                        // The status response is fetched but its value is
                                                                        // not read.
-                                                                       string chk_Sublink = WebController.GET("https://smartstore.naver.com/main/ajax/status?sellerShopNo="+ item["mallSeq"].ToString(), Encoding.UTF8, null, DIC_HEADER);
+                                                                       WebController.GET("https://smartstore.naver.com/main/ajax/status?sellerShopNo="+ item["mallSeq"].ToString(), Encoding.UTF8, null, DIC_HEADER);
                                                                        
                                                                        break;
                                                                }
@@ -2318,8 +2300,7 @@ namespace 경쟁사분석기.ViewModels
                                                // lvi.
                                                for (int j = 0; j < KeyWordList.Count; j++)
                                                {
-                                                   StoreData storeData = lvi;
-                                                   storeData.Rank = (((first - NumAD))).ToString("n0");
+                                                   lvi.Rank = (first - NumAD).ToString("n0");
                                                }
                                            }
                                            else
@@ -2532,7 +2513,6 @@ namespace 경쟁사분석기.ViewModels
                                            // the value exceeds the threshold; with "▼" it
                                            // continues when the value is below it. A missing value
                                            // drops the row only under "▲".
-                                           bool IsVresus = false;
                                            if (FileterButtonText != "필터적용")
                                            {
                                                if (CnameChecked)
@@ -2551,7 +2531,6 @@ namespace 경쟁사분석기.ViewModels
                                                        {
                                                            if (int.Parse(chk_Count) > chk_ALL_Sellcnt)
                                                            {
-                                                               IsVresus = true;
                                                                continue;
                                                            }
                                                        }
@@ -2559,7 +2538,6 @@ namespace 경쟁사분석기.ViewModels
                                                        {
                                                            if (chk_ALL_Sellcnt > int.Parse(chk_Count))
                                                            {
-                                                               IsVresus = true;
                                                                continue;
                                                            }
                                                        }
@@ -2581,7 +2559,6 @@ namespace 경쟁사분석기.ViewModels
                                                        {
                                                            if (int.Parse(chk_Comment) > chk_Reviewcnt)
                                                            {
-                                                               IsVresus = true;
                                                                continue;
                                                            }
                                                        }
@@ -2589,7 +2566,6 @@ namespace 경쟁사분석기.ViewModels
                                                        {
                                                            if (chk_Reviewcnt > int.Parse(chk_Comment))
                                                            {
-                                                               IsVresus = true;
                                                                continue;
                                                            }
                                                        }
@@ -2613,7 +2589,6 @@ namespace 경쟁사분석기.ViewModels
                                                        {
                                                            if (AvergeMent > chk_one_price)
                                                            {
-                                                               IsVresus = true;
                                                                continue;
                                                            }
                                                        }
@@ -2621,7 +2596,6 @@ namespace 경쟁사분석기.ViewModels
                                                        {
                                                            if (chk_one_price > AvergeMent)
                                                            {
-                                                               IsVresus = true;
                                                                continue;
                                                            }
                                                        }
@@ -2643,7 +2617,6 @@ namespace 경쟁사분석기.ViewModels
                                                        {
                                                            if (AveragePrice > chk_Averagecnt)
                                                            {
-                                                               IsVresus = true;
                                                                continue;
                                                            }
                                                        }
@@ -2651,7 +2624,6 @@ namespace 경쟁사분석기.ViewModels
                                                        {
                                                            if (chk_Averagecnt > AveragePrice)
                                                            {
-                                                               IsVresus = true;
                                                                continue;
                                                            }
                                                        }
@@ -2673,7 +2645,6 @@ namespace 경쟁사분석기.ViewModels
                                                        {
                                                            if (int.Parse(Visitor) > chk_Visitor)
                                                            {
-                                                               IsVresus = true;
                                                                continue;
                                                            }
                                                        }
@@ -2681,7 +2652,6 @@ namespace 경쟁사분석기.ViewModels
                                                        {
                                                            if (chk_Visitor > int.Parse(Visitor))
                                                            {
-                                                               IsVresus = true;
                                                                continue;
                                                            }
                                                        }
@@ -2705,7 +2675,6 @@ namespace 경쟁사분석기.ViewModels
                                                        {
                                                            if (DateTime.Parse(chk_Goods_type) > chk_Regdate)
                                                            {
-                                                               IsVresus = true;
                                                                continue;
                                                            }
                                                        }
@@ -2713,7 +2682,6 @@ namespace 경쟁사분석기.ViewModels
                                                        {
                                                            if (chk_Regdate > DateTime.Parse(chk_Goods_type))
                                                            {
-                                                               IsVresus = true;
                                                                continue;
                                                            }
                                                        }
@@ -2928,9 +2896,7 @@ namespace 경쟁사분석기.ViewModels
 
             // The sum of the four buckets is divided by 6 in integer division. Example: 10 + 20 +
             // 30 + 40 = 100, and 100 / 6 gives 16.
-            int ee = (cnt1 + cnt2 + cnt3 + cnt4) / 6;
-
-            return ee;
+            return (cnt1 + cnt2 + cnt3 + cnt4) / 6;
         }
 
 
