@@ -42,7 +42,7 @@ namespace 경쟁사분석기.Model
             try
             {
                 int y;
-                List<int> Visit = new List<int>();
+                List<int> Buy = new List<int>();
                 List<string> NewLabels = new List<string>();
                 // Reads at most five boundary entries. Reading stops at the first entry that is
                 // not an integer, so a blank second box drops every entry after it, even valid
@@ -54,12 +54,12 @@ namespace 경쟁사분석기.Model
                         break;
                     }
 
-                    Visit.Add(int.Parse(mainWindowModel.OnlineDataAnaViewModel.BuyList[i]));
+                    Buy.Add(int.Parse(mainWindowModel.OnlineDataAnaViewModel.BuyList[i]));
                 }
 
                 // Three boundaries are the minimum accepted here. The loop itself would still run
                 // with fewer.
-                if(Visit.Count < 3)
+                if(Buy.Count < 3)
                 {
                     Module_Main.ShowMessageBox("", "구매건수 구간설정을 해주세요.");
                     return null;
@@ -75,8 +75,8 @@ namespace 경쟁사분석기.Model
                 // Labels is first set to the raw boundaries. If the method returns early after
                 // this point, the axis keeps these raw boundary labels instead of the range
                 // labels.
-                mainWindowModel.OnlineDataAnaViewModel.Labels = new string[Visit.Count];
-                foreach (int ee in Visit) mainWindowModel.OnlineDataAnaViewModel.Labels[o++] = ee.ToString();
+                mainWindowModel.OnlineDataAnaViewModel.Labels = new string[Buy.Count];
+                foreach (int ee in Buy) mainWindowModel.OnlineDataAnaViewModel.Labels[o++] = ee.ToString();
                 if (tempData.Count() == 0)
                 {
                     Module_Main.ShowMessageBox("", "데이터가 없습니다.");
@@ -87,23 +87,23 @@ namespace 경쟁사분석기.Model
                 // Index 0 takes the "below first boundary" bucket. Every later index takes the
                 // range that ends at its own boundary. The open-ended top bucket is added after
                 // the loop.
-                foreach (var R in Visit.Select((value, index) => new { value, index }))
+                foreach (var R in Buy.Select((value, index) => new { value, index }))
                 {
                     _cnt = R.index;
-                    if (_cnt != 0 && _cnt < Visit.Count)
+                    if (_cnt != 0 && _cnt < Buy.Count)
                     {
                         // Empty ranges get neither a series nor a label, so series and NewLabels
                         // stay the same length and in the same order.
-                        if (tempData.Where(_k => int.Parse(_k.SaleCount.Replace(",", string.Empty)) >= Visit[_cnt - 1] && int.Parse(_k.SaleCount.Replace(",", string.Empty)) < Visit[_cnt] && _k.KeyWord == KW).Count() != 0)
+                        if (tempData.Where(_k => int.Parse(_k.SaleCount.Replace(",", string.Empty)) >= Buy[_cnt - 1] && int.Parse(_k.SaleCount.Replace(",", string.Empty)) < Buy[_cnt] && _k.KeyWord == KW).Count() != 0)
                         {
                             // Title and Values are evaluated right away, so reading the loop
                             // variable _cnt is fine here. LabelPoint runs later, when the chart
                             // draws, so it captures the per-iteration R instead of _cnt.
                             SeriesCollection.Add(new RowSeries
                             {
-                                Title = $"{string.Format("{0:#,0}", Visit[_cnt - 1])}이상 {string.Format("{0:#,0}", Visit[_cnt])}미만",
-                                Values = new ChartValues<ObservableValue> { new ObservableValue(tempData.Where(_k => int.Parse(_k.SaleCount.Replace(",", string.Empty)) >= Visit[_cnt - 1] && int.Parse(_k.SaleCount.Replace(",", string.Empty)) < Visit[_cnt] && _k.KeyWord == KW).Count()) },
-                                LabelPoint = chartPoint => string.Format("{3}이상\n{2}미만({0})", chartPoint.X, chartPoint.Participation, string.Format("{0:#,0}", R.value), string.Format("{0:#,0}", Visit[R.index - 1])),
+                                Title = $"{string.Format("{0:#,0}", Buy[_cnt - 1])}이상 {string.Format("{0:#,0}", Buy[_cnt])}미만",
+                                Values = new ChartValues<ObservableValue> { new ObservableValue(tempData.Where(_k => int.Parse(_k.SaleCount.Replace(",", string.Empty)) >= Buy[_cnt - 1] && int.Parse(_k.SaleCount.Replace(",", string.Empty)) < Buy[_cnt] && _k.KeyWord == KW).Count()) },
+                                LabelPoint = chartPoint => string.Format("{3}이상\n{2}미만({0})", chartPoint.X, chartPoint.Participation, string.Format("{0:#,0}", R.value), string.Format("{0:#,0}", Buy[R.index - 1])),
                                 Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(StoreData.ColorList[_cnt])),
                                 DataLabels = true,
                                 Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFF")),
@@ -115,19 +115,19 @@ namespace 경쟁사분석기.Model
 
                             // This text must match the series Title so the axis label lines up
                             // with its bar.
-                            NewLabels.Add($"{string.Format("{0:#,0}", Visit[_cnt - 1])}이상 {string.Format("{0:#,0}", Visit[_cnt])}미만");
+                            NewLabels.Add($"{string.Format("{0:#,0}", Buy[_cnt - 1])}이상 {string.Format("{0:#,0}", Buy[_cnt])}미만");
                         }
                     }
                     else
                     {
                         // Index 0 uses the bucket below the first boundary and colour slot 0.
-                        if (tempData.Where(_k => int.Parse(_k.SaleCount.Replace(",", string.Empty)) < Visit[0] && _k.KeyWord == KW).Count() != 0)
+                        if (tempData.Where(_k => int.Parse(_k.SaleCount.Replace(",", string.Empty)) < Buy[0] && _k.KeyWord == KW).Count() != 0)
                         {
                             SeriesCollection.Add(new RowSeries
                             {
-                                Title = $"{string.Format("{0:#,0}", Visit[0])}미만",
-                                Values = new ChartValues<ObservableValue> { new ObservableValue(tempData.Where(_k => int.Parse(_k.SaleCount.Replace(",", string.Empty)) < Visit[0] && _k.KeyWord == KW).Count()) },
-                                LabelPoint = chartPoint => string.Format("{2}미만({0})", chartPoint.X, chartPoint.Participation, string.Format("{0:#,0}", Visit[0])),
+                                Title = $"{string.Format("{0:#,0}", Buy[0])}미만",
+                                Values = new ChartValues<ObservableValue> { new ObservableValue(tempData.Where(_k => int.Parse(_k.SaleCount.Replace(",", string.Empty)) < Buy[0] && _k.KeyWord == KW).Count()) },
+                                LabelPoint = chartPoint => string.Format("{2}미만({0})", chartPoint.X, chartPoint.Participation, string.Format("{0:#,0}", Buy[0])),
                                 Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(StoreData.ColorList[0])),
                                 DataLabels = true,
                                 Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFF")),
@@ -137,25 +137,25 @@ namespace 경쟁사분석기.Model
                                 RowPadding = 12
                             });
 
-                            NewLabels.Add($"{string.Format("{0:#,0}", Visit[0])}미만");
+                            NewLabels.Add($"{string.Format("{0:#,0}", Buy[0])}미만");
                         }
                     }
                 }
 
                 // The top bucket uses >= on the last boundary, so a value equal to a boundary
                 // always lands in the higher bucket.
-                int Cnt = tempData.Where(_k => int.Parse(_k.SaleCount.Replace(",", string.Empty)) >= Visit[Visit.Count - 1] && _k.KeyWord == KW).Count();
+                int Cnt = tempData.Where(_k => int.Parse(_k.SaleCount.Replace(",", string.Empty)) >= Buy[Buy.Count - 1] && _k.KeyWord == KW).Count();
                 if (Cnt != 0)
                 {
-                    // The colour index here is Visit.Count, one past the last loop index. With
+                    // The colour index here is Buy.Count, one past the last loop index. With
                     // five boundaries, StoreData.ColorList needs six entries. A shorter list
                     // throws, and the catch turns that into a null result.
                     SeriesCollection.Add(new RowSeries
                     {
-                        Title = $"{Visit[Visit.Count - 1].ToString()}이상",
+                        Title = $"{Buy[Buy.Count - 1].ToString()}이상",
                         Values = new ChartValues<ObservableValue> { new ObservableValue(Cnt) },
-                        LabelPoint = chartPoint => string.Format("{2}이상({0})", chartPoint.X, chartPoint.Participation, string.Format("{0:#,0}", Visit[Visit.Count - 1])),
-                        Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(StoreData.ColorList[Visit.Count])),
+                        LabelPoint = chartPoint => string.Format("{2}이상({0})", chartPoint.X, chartPoint.Participation, string.Format("{0:#,0}", Buy[Buy.Count - 1])),
+                        Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(StoreData.ColorList[Buy.Count])),
                         DataLabels = true,
                         Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFF")),
                         FontWeight = FontWeights.Regular,
@@ -164,7 +164,7 @@ namespace 경쟁사분석기.Model
                         RowPadding = 12
                     });
 
-                    NewLabels.Add($"{Visit[Visit.Count - 1].ToString()}이상");
+                    NewLabels.Add($"{Buy[Buy.Count - 1].ToString()}이상");
                 }
 
                 // Replaces the raw boundary labels with one label per non-empty bucket, in series
@@ -452,7 +452,7 @@ namespace 경쟁사분석기.Model
             try
             {
                 int y;
-                List<int> AvgSell = new List<int>();
+                List<int> AvgSellCnt = new List<int>();
                 for (int i = 0; i < 5; i++)
                 {
                     if (!int.TryParse(mainWindowModel.OnlineDataAnaViewModel.AvgSellCntList[i], out y))
@@ -460,18 +460,18 @@ namespace 경쟁사분석기.Model
                         break;
                     }
 
-                    AvgSell.Add(int.Parse(mainWindowModel.OnlineDataAnaViewModel.AvgSellCntList[i]));
+                    AvgSellCnt.Add(int.Parse(mainWindowModel.OnlineDataAnaViewModel.AvgSellCntList[i]));
                 }
 
-                if (AvgSell.Count < 3)
+                if (AvgSellCnt.Count < 3)
                 {
                     Module_Main.ShowMessageBox("", "평균판매량 구간설정을 해주세요.");
                     return null;
                 }
 
                 int i1 = 0;
-                mainWindowModel.OnlineDataAnaViewModel.Labels = new string[AvgSell.Count];
-                foreach (int ee in AvgSell) mainWindowModel.OnlineDataAnaViewModel.Labels[i1++] = ee.ToString();
+                mainWindowModel.OnlineDataAnaViewModel.Labels = new string[AvgSellCnt.Count];
+                foreach (int ee in AvgSellCnt) mainWindowModel.OnlineDataAnaViewModel.Labels[i1++] = ee.ToString();
 
                 // Only stores with a parsable AvgPepoleCount, after commas are removed, take part.
                 var tempData = AllStore.Where(_k => int.TryParse(_k.AvgPepoleCount.Replace(",", string.Empty), out y) && _k.KeyWord == KW);
@@ -485,19 +485,19 @@ namespace 경쟁사분석기.Model
 
                 int _cnt;
                 _cnt = 0;
-                foreach (var R in AvgSell.Select((value, index) => new { value, index }))
+                foreach (var R in AvgSellCnt.Select((value, index) => new { value, index }))
                 {
                     _cnt = R.index;
-                    if (_cnt != 0 && _cnt < AvgSell.Count)
+                    if (_cnt != 0 && _cnt < AvgSellCnt.Count)
                     {
                         // Half-open range [previous, current) on AvgPepoleCount.
-                        if (tempData.Where(_k => int.Parse(_k.AvgPepoleCount.Replace(",", string.Empty)) >= AvgSell[_cnt - 1] && int.Parse(_k.AvgPepoleCount.Replace(",", string.Empty)) < AvgSell[_cnt] && _k.KeyWord == KW).Count() != 0)
+                        if (tempData.Where(_k => int.Parse(_k.AvgPepoleCount.Replace(",", string.Empty)) >= AvgSellCnt[_cnt - 1] && int.Parse(_k.AvgPepoleCount.Replace(",", string.Empty)) < AvgSellCnt[_cnt] && _k.KeyWord == KW).Count() != 0)
                         {
                             SeriesCollection.Add(new RowSeries
                             {
-                                Title = $"{string.Format("{0:#,0}", AvgSell[_cnt - 1])}이상 {string.Format("{0:#,0}", AvgSell[_cnt])}미만",
-                                Values = new ChartValues<ObservableValue> { new ObservableValue(tempData.Where(_k => int.Parse(_k.AvgPepoleCount.Replace(",", string.Empty)) >= AvgSell[_cnt - 1] && int.Parse(_k.AvgPepoleCount.Replace(",", string.Empty)) < AvgSell[_cnt] && _k.KeyWord == KW).Count()) },
-                                LabelPoint = chartPoint => string.Format("{3}이상\n{2}미만({0})", chartPoint.X, chartPoint.Participation, string.Format("{0:#,0}", R.value), string.Format("{0:#,0}", AvgSell[R.index - 1])),
+                                Title = $"{string.Format("{0:#,0}", AvgSellCnt[_cnt - 1])}이상 {string.Format("{0:#,0}", AvgSellCnt[_cnt])}미만",
+                                Values = new ChartValues<ObservableValue> { new ObservableValue(tempData.Where(_k => int.Parse(_k.AvgPepoleCount.Replace(",", string.Empty)) >= AvgSellCnt[_cnt - 1] && int.Parse(_k.AvgPepoleCount.Replace(",", string.Empty)) < AvgSellCnt[_cnt] && _k.KeyWord == KW).Count()) },
+                                LabelPoint = chartPoint => string.Format("{3}이상\n{2}미만({0})", chartPoint.X, chartPoint.Participation, string.Format("{0:#,0}", R.value), string.Format("{0:#,0}", AvgSellCnt[R.index - 1])),
                                 Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(StoreData.ColorList[_cnt])),
                                 DataLabels = true,
                                 Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFF")),
@@ -507,18 +507,18 @@ namespace 경쟁사분석기.Model
                                 RowPadding = 12
                             });
 
-                            NewLabels.Add($"{string.Format("{0:#,0}", AvgSell[_cnt - 1])}이상 {string.Format("{0:#,0}", AvgSell[_cnt])}미만");
+                            NewLabels.Add($"{string.Format("{0:#,0}", AvgSellCnt[_cnt - 1])}이상 {string.Format("{0:#,0}", AvgSellCnt[_cnt])}미만");
                         }
                     }
                     else
                     {
-                        if (tempData.Where(_k => int.Parse(_k.AvgPepoleCount.Replace(",", string.Empty)) < AvgSell[0] && _k.KeyWord == KW).Count() != 0)
+                        if (tempData.Where(_k => int.Parse(_k.AvgPepoleCount.Replace(",", string.Empty)) < AvgSellCnt[0] && _k.KeyWord == KW).Count() != 0)
                         {
                             SeriesCollection.Add(new RowSeries
                             {
-                                Title = $"{string.Format("{0:#,0}", AvgSell[0])}미만",
-                                Values = new ChartValues<ObservableValue> { new ObservableValue(tempData.Where(_k => int.Parse(_k.AvgPepoleCount.Replace(",", string.Empty)) < AvgSell[0] && _k.KeyWord == KW).Count()) },
-                                LabelPoint = chartPoint => string.Format("{2}미만({0})", chartPoint.X, chartPoint.Participation, string.Format("{0:#,0}", AvgSell[0])),
+                                Title = $"{string.Format("{0:#,0}", AvgSellCnt[0])}미만",
+                                Values = new ChartValues<ObservableValue> { new ObservableValue(tempData.Where(_k => int.Parse(_k.AvgPepoleCount.Replace(",", string.Empty)) < AvgSellCnt[0] && _k.KeyWord == KW).Count()) },
+                                LabelPoint = chartPoint => string.Format("{2}미만({0})", chartPoint.X, chartPoint.Participation, string.Format("{0:#,0}", AvgSellCnt[0])),
                                 Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(StoreData.ColorList[0])),
                                 DataLabels = true,
                                 Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFF")),
@@ -528,21 +528,21 @@ namespace 경쟁사분석기.Model
                                 RowPadding = 12
                             });
 
-                            NewLabels.Add($"{string.Format("{0:#,0}", AvgSell[0])}미만");
+                            NewLabels.Add($"{string.Format("{0:#,0}", AvgSellCnt[0])}미만");
                         }
                     }
                 }
 
                 // Stores equal to the last boundary are counted here, not in the last loop range.
-                int Cnt = tempData.Where(_k => int.Parse(_k.AvgPepoleCount.Replace(",", string.Empty)) >= AvgSell[AvgSell.Count - 1] && _k.KeyWord == KW).Count();
+                int Cnt = tempData.Where(_k => int.Parse(_k.AvgPepoleCount.Replace(",", string.Empty)) >= AvgSellCnt[AvgSellCnt.Count - 1] && _k.KeyWord == KW).Count();
                 if (Cnt != 0)
                 {
                     SeriesCollection.Add(new RowSeries
                     {
-                        Title = $"{AvgSell[AvgSell.Count - 1].ToString()}이상",
+                        Title = $"{AvgSellCnt[AvgSellCnt.Count - 1].ToString()}이상",
                         Values = new ChartValues<ObservableValue> { new ObservableValue(Cnt) },
-                        LabelPoint = chartPoint => string.Format("{2}이상({0})", chartPoint.X, chartPoint.Participation, string.Format("{0:#,0}", AvgSell[AvgSell.Count - 1])),
-                        Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(StoreData.ColorList[AvgSell.Count])),
+                        LabelPoint = chartPoint => string.Format("{2}이상({0})", chartPoint.X, chartPoint.Participation, string.Format("{0:#,0}", AvgSellCnt[AvgSellCnt.Count - 1])),
+                        Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(StoreData.ColorList[AvgSellCnt.Count])),
                         DataLabels = true,
                         Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFF")),
                         FontWeight = FontWeights.Regular,
@@ -551,7 +551,7 @@ namespace 경쟁사분석기.Model
                         RowPadding = 12
                     });
 
-                    NewLabels.Add($"{AvgSell[AvgSell.Count - 1].ToString()}이상");
+                    NewLabels.Add($"{AvgSellCnt[AvgSellCnt.Count - 1].ToString()}이상");
                 }
 
                 mainWindowModel.OnlineDataAnaViewModel.Labels = NewLabels.ToArray();
@@ -821,7 +821,7 @@ namespace 경쟁사분석기.Model
             try
             {
                 DateTime d;
-                List<string> Visit = new List<string>();
+                List<string> Dates = new List<string>();
                 List<string> NewLabels = new List<string>();
                 // Reads at most five entries. Reading stops at the first entry that is not a date,
                 // as in the numeric graphs.
@@ -832,18 +832,18 @@ namespace 경쟁사분석기.Model
                         break;
                     }
 
-                    Visit.Add(mainWindowModel.OnlineDataAnaViewModel.DateList[i]);
+                    Dates.Add(mainWindowModel.OnlineDataAnaViewModel.DateList[i]);
                 }
 
-                if (Visit.Count < 3)
+                if (Dates.Count < 3)
                 {
                     Module_Main.ShowMessageBox("", "등록일 구간설정을 해주세요.");
                     return null;
                 }
 
                 int i1 = 0;
-                mainWindowModel.OnlineDataAnaViewModel.Labels = new string[Visit.Count];
-                foreach (string ee in Visit) mainWindowModel.OnlineDataAnaViewModel.Labels[i1++] = ee.ToString();
+                mainWindowModel.OnlineDataAnaViewModel.Labels = new string[Dates.Count];
+                foreach (string ee in Dates) mainWindowModel.OnlineDataAnaViewModel.Labels[i1++] = ee.ToString();
 
                 // ToList runs the filter once, and only stores whose RegData parses as a date are
                 // kept. An empty result adds no series, and the method returns an empty collection
@@ -852,21 +852,21 @@ namespace 경쟁사분석기.Model
 
                 int _cnt;
                 _cnt = 0;
-                foreach (var R in Visit.Select((value, index) => new { value, index }))
+                foreach (var R in Dates.Select((value, index) => new { value, index }))
                 {
                     _cnt = R.index;
-                    if (_cnt != 0 && _cnt < Visit.Count)
+                    if (_cnt != 0 && _cnt < Dates.Count)
                     {
                         // Both the store date and the boundary are re-parsed with DateTime.Parse
                         // on every comparison. An unparsable date on either side throws, and the
                         // method returns null.
-                        if (tempData.Where(_k => DateTime.Compare(DateTime.Parse(_k.RegData), DateTime.Parse(Visit[_cnt - 1])) >= 0 && DateTime.Compare(DateTime.Parse(_k.RegData), DateTime.Parse(Visit[_cnt])) < 0 && _k.KeyWord == KW).Count() != 0)
+                        if (tempData.Where(_k => DateTime.Compare(DateTime.Parse(_k.RegData), DateTime.Parse(Dates[_cnt - 1])) >= 0 && DateTime.Compare(DateTime.Parse(_k.RegData), DateTime.Parse(Dates[_cnt])) < 0 && _k.KeyWord == KW).Count() != 0)
                         {
                             SeriesCollection.Add(new RowSeries
                             {
-                                Title = $"{string.Format("{0:#,0}", Visit[_cnt - 1])}이상 {string.Format("{0:#,0}", Visit[_cnt])}미만",
-                                Values = new ChartValues<ObservableValue> { new ObservableValue(tempData.Where(_k => DateTime.Compare(DateTime.Parse(_k.RegData), DateTime.Parse(Visit[_cnt - 1])) >= 0 && DateTime.Compare(DateTime.Parse(_k.RegData), DateTime.Parse(Visit[_cnt])) < 0 && _k.KeyWord == KW).Count()) },
-                                LabelPoint = chartPoint => string.Format("{3}이상\n{2}미만({0})", chartPoint.X, chartPoint.Participation, string.Format("{0:#,0}", R.value), string.Format("{0:#,0}", Visit[R.index - 1])),
+                                Title = $"{string.Format("{0:#,0}", Dates[_cnt - 1])}이상 {string.Format("{0:#,0}", Dates[_cnt])}미만",
+                                Values = new ChartValues<ObservableValue> { new ObservableValue(tempData.Where(_k => DateTime.Compare(DateTime.Parse(_k.RegData), DateTime.Parse(Dates[_cnt - 1])) >= 0 && DateTime.Compare(DateTime.Parse(_k.RegData), DateTime.Parse(Dates[_cnt])) < 0 && _k.KeyWord == KW).Count()) },
+                                LabelPoint = chartPoint => string.Format("{3}이상\n{2}미만({0})", chartPoint.X, chartPoint.Participation, string.Format("{0:#,0}", R.value), string.Format("{0:#,0}", Dates[R.index - 1])),
                                 Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(StoreData.ColorList[_cnt])),
                                 DataLabels = true,
                                 Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFF")),
@@ -876,19 +876,19 @@ namespace 경쟁사분석기.Model
                                 RowPadding = 12
                             });
 
-                            NewLabels.Add($"{string.Format("{0:#,0}", Visit[_cnt - 1])}이상 {string.Format("{0:#,0}", Visit[_cnt])}미만");
+                            NewLabels.Add($"{string.Format("{0:#,0}", Dates[_cnt - 1])}이상 {string.Format("{0:#,0}", Dates[_cnt])}미만");
                         }
                     }
                     else
                     {
                         // Dates strictly before the first boundary fall into this bucket.
-                        if (tempData.Where(_k => DateTime.Compare(DateTime.Parse(_k.RegData), DateTime.Parse(Visit[0])) < 0 && _k.KeyWord == KW).Count() != 0)
+                        if (tempData.Where(_k => DateTime.Compare(DateTime.Parse(_k.RegData), DateTime.Parse(Dates[0])) < 0 && _k.KeyWord == KW).Count() != 0)
                         {
                             SeriesCollection.Add(new RowSeries
                             {
-                                Title = $"{string.Format("{0:#,0}", Visit[0])}미만",
-                                Values = new ChartValues<ObservableValue> { new ObservableValue(tempData.Where(_k => DateTime.Compare(DateTime.Parse(_k.RegData), DateTime.Parse(Visit[0])) < 0 && _k.KeyWord == KW).Count()) },
-                                LabelPoint = chartPoint => string.Format("{2}미만({0})", chartPoint.X, chartPoint.Participation, string.Format("{0:#,0}", Visit[0])),
+                                Title = $"{string.Format("{0:#,0}", Dates[0])}미만",
+                                Values = new ChartValues<ObservableValue> { new ObservableValue(tempData.Where(_k => DateTime.Compare(DateTime.Parse(_k.RegData), DateTime.Parse(Dates[0])) < 0 && _k.KeyWord == KW).Count()) },
+                                LabelPoint = chartPoint => string.Format("{2}미만({0})", chartPoint.X, chartPoint.Participation, string.Format("{0:#,0}", Dates[0])),
                                 Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(StoreData.ColorList[0])),
                                 DataLabels = true,
                                 Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFF")),
@@ -898,23 +898,23 @@ namespace 경쟁사분석기.Model
                                 RowPadding = 12
                             });
 
-                            NewLabels.Add($"{string.Format("{0:#,0}", Visit[0])}미만");
+                            NewLabels.Add($"{string.Format("{0:#,0}", Dates[0])}미만");
                         }
                     }
                 }
 
                 // A store dated exactly on the last boundary counts here.
-                int Cnt = tempData.Where(_k => DateTime.Compare(DateTime.Parse(_k.RegData), DateTime.Parse(Visit[Visit.Count - 1])) >= 0 && _k.KeyWord == KW).Count();
+                int Cnt = tempData.Where(_k => DateTime.Compare(DateTime.Parse(_k.RegData), DateTime.Parse(Dates[Dates.Count - 1])) >= 0 && _k.KeyWord == KW).Count();
                 if (Cnt != 0)
                 {
-                    // The colour slot is Visit.Count, which is always 5 here, so ColorList needs
-                    // at least six entries.
+                    // The colour slot is Dates.Count, one past the last loop index, so ColorList
+                    // needs six entries for five dates.
                     SeriesCollection.Add(new RowSeries
                     {
-                        Title = $"{Visit[Visit.Count - 1].ToString()}이상",
+                        Title = $"{Dates[Dates.Count - 1].ToString()}이상",
                         Values = new ChartValues<ObservableValue> { new ObservableValue(Cnt) },
-                        LabelPoint = chartPoint => string.Format("{2}이상({0})", chartPoint.X, chartPoint.Participation, string.Format("{0:#,0}", Visit[Visit.Count - 1])),
-                        Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(StoreData.ColorList[Visit.Count])),
+                        LabelPoint = chartPoint => string.Format("{2}이상({0})", chartPoint.X, chartPoint.Participation, string.Format("{0:#,0}", Dates[Dates.Count - 1])),
+                        Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(StoreData.ColorList[Dates.Count])),
                         DataLabels = true,
                         Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFF")),
                         FontWeight = FontWeights.Regular,
@@ -923,7 +923,7 @@ namespace 경쟁사분석기.Model
                         RowPadding = 12
                     });
 
-                    NewLabels.Add($"{Visit[Visit.Count - 1].ToString()}이상");
+                    NewLabels.Add($"{Dates[Dates.Count - 1].ToString()}이상");
                 }
 
                 // On success the axis labels are the range texts of the non-empty buckets, in
