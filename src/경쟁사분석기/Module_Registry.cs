@@ -9,7 +9,7 @@ namespace 경쟁사분석기
     static class Module_Registry
     {
         #region 레지스트리(.Net에서 제공 하는 기능)
-        public static void ClassesReadRegKey()
+        public static void ClassesWriteRegKey()
         {
             try
             {
