@@ -445,7 +445,7 @@ namespace App
             // Too few rows on the current page shows a message and writes nothing.
             if (SearchItem.Count < AppConfig.ReadInt(2488))
             {
-                AppHost.Callblock(null, ResourceStrings.Get(9984), null, null, AppConfig.ReadInt(2492));
+                AppHost.ShowMessage(null, ResourceStrings.Get(9984), null, null, AppConfig.ReadInt(2492));
             }
             else
             {
@@ -532,7 +532,7 @@ namespace App
             // An empty log shows a message and creates no file.
             if (LogMessageText == string.Empty)
             {
-                AppHost.Callblock(null, ResourceStrings.Get(10673), null, null, AppConfig.ReadInt(2684));
+                AppHost.ShowMessage(null, ResourceStrings.Get(10673), null, null, AppConfig.ReadInt(2684));
             }
             else
             {
@@ -551,7 +551,7 @@ namespace App
                 catch (Exception e)
                 {
                     Console.WriteLine(e);
-                    AppHost.Callblock(null, ResourceStrings.Get(10824), null, null, AppConfig.ReadInt(2692));
+                    AppHost.ShowMessage(null, ResourceStrings.Get(10824), null, null, AppConfig.ReadInt(2692));
                 }
             }
         }
@@ -668,7 +668,7 @@ namespace App
             }
             catch
             {
-                AppHost.Callblock(null, ResourceStrings.Get(10926), null, null, AppConfig.ReadInt(2700));
+                AppHost.ShowMessage(null, ResourceStrings.Get(10926), null, null, AppConfig.ReadInt(2700));
             }
         }
 
@@ -680,14 +680,14 @@ namespace App
                 // nothing is cleared. Otherwise every keyword is removed at once.
                 if (KeyWordList.Count == AppConfig.ReadInt(2704))
                 {
-                    AppHost.Callblock(null, ResourceStrings.Get(10965), null, null, AppConfig.ReadInt(2708));
+                    AppHost.ShowMessage(null, ResourceStrings.Get(10965), null, null, AppConfig.ReadInt(2708));
                     return;
                 }
                 KeyWordList.Clear();
             }
             catch
             {
-                AppHost.Callblock(null, ResourceStrings.Get(11006), null, null, AppConfig.ReadInt(2712));
+                AppHost.ShowMessage(null, ResourceStrings.Get(11006), null, null, AppConfig.ReadInt(2712));
             }
         }
 
@@ -716,7 +716,7 @@ namespace App
             // instead of the confirmation dialog.
             if ((KeyWordList.Any(item => item.IsChecked) ? 1 : 0) == AppConfig.ReadInt(2748))
             {
-                AppHost.Callblock(null, ResourceStrings.Get(11089), null, null, AppConfig.ReadInt(2752));
+                AppHost.ShowMessage(null, ResourceStrings.Get(11089), null, null, AppConfig.ReadInt(2752));
             }
             else if ((int)System.Windows.Forms.MessageBox.Show(null, ResourceStrings.Get(11122), ResourceStrings.Get(11151), (System.Windows.Forms.MessageBoxButtons)AppConfig.ReadInt(2756)) == AppConfig.ReadInt(2760))
             {
@@ -740,7 +740,7 @@ namespace App
                 }
                 catch
                 {
-                    AppHost.Callblock(null, ResourceStrings.Get(11156), null, null, AppConfig.ReadInt(2772));
+                    AppHost.ShowMessage(null, ResourceStrings.Get(11156), null, null, AppConfig.ReadInt(2772));
                 }
             }
         }
@@ -766,7 +766,7 @@ namespace App
             }
             KeyWordText = string.Empty;
             // The confirmation is shown even when no line was added.
-            AppHost.Callblock(null, ResourceStrings.Get(11203), null, null, AppConfig.ReadInt(2804));
+            AppHost.ShowMessage(null, ResourceStrings.Get(11203), null, null, AppConfig.ReadInt(2804));
         }
 
         public void RefreshPageState()
@@ -799,11 +799,11 @@ namespace App
             }
             else if ((IsSearchRunning() ? 1 : 0) == AppConfig.ReadInt(2896))
             {
-                AppHost.Callblock(null, ResourceStrings.Get(11486), null, null, AppConfig.ReadInt(2900));
+                AppHost.ShowMessage(null, ResourceStrings.Get(11486), null, null, AppConfig.ReadInt(2900));
             }
             else if (KeyWordList.Count == AppConfig.ReadInt(2904))
             {
-                AppHost.Callblock(null, ResourceStrings.Get(11523), null, null, AppConfig.ReadInt(2908));
+                AppHost.ShowMessage(null, ResourceStrings.Get(11523), null, null, AppConfig.ReadInt(2908));
             }
             else
             {
@@ -820,7 +820,7 @@ namespace App
                 }
                 catch
                 {
-                    AppHost.Callblock(null, ResourceStrings.Get(11560), null, null, AppConfig.ReadInt(2920));
+                    AppHost.ShowMessage(null, ResourceStrings.Get(11560), null, null, AppConfig.ReadInt(2920));
                     return;
                 }
                 // From here the old results are discarded. SearchItem is cleared in place, while
@@ -921,7 +921,7 @@ namespace App
                     }
                     catch (Exception)
                     {
-                        AppHost.Callblock(null, ResourceStrings.Get(12135), null, null, AppConfig.ReadInt(2948));
+                        AppHost.ShowMessage(null, ResourceStrings.Get(12135), null, null, AppConfig.ReadInt(2948));
                         return;
                     }
                     try
@@ -935,7 +935,7 @@ namespace App
                     {
                         // The message includes today's date in the expected format as an example
                         // for the user.
-                        AppHost.Callblock(null, ResourceStrings.Get(12204) + DateTime.Now.ToString(ResourceStrings.Get(12233)) + ResourceStrings.Get(12248), null, null, AppConfig.ReadInt(2952));
+                        AppHost.ShowMessage(null, ResourceStrings.Get(12204) + DateTime.Now.ToString(ResourceStrings.Get(12233)) + ResourceStrings.Get(12248), null, null, AppConfig.ReadInt(2952));
                         return;
                     }
                 }

@@ -42,7 +42,7 @@ namespace App
                 // default series is returned.
                 if (context.Points.Count < AppConfig.GetInt(5244))
                 {
-                    AppHost.팝업창_전송("", ResourceStrings.글번호_가져오기(22221), null, null, AppConfig.GetInt(5248));
+                    AppHost.ShowMessage("", ResourceStrings.Get(22221), null, null, AppConfig.GetInt(5248));
                     return SeriesDefaults.Value;
                 }
 
@@ -61,7 +61,7 @@ namespace App
                 IEnumerable<DataRow> 대상_상품목록 = 필터된_상품목록.Where(context.IsCounted);
                 if (대상_상품목록.Count() == AppConfig.GetInt(5260))
                 {
-                    AppHost.팝업창_전송("", ResourceStrings.글번호_가져오기(22063), null, null, AppConfig.GetInt(5264));
+                    AppHost.ShowMessage("", ResourceStrings.Get(22063), null, null, AppConfig.GetInt(5264));
                     return SeriesDefaults.Value;
                 }
 
@@ -89,14 +89,14 @@ namespace App
                             // too-large index throws, is caught, and discards the whole chart.
                             RowSeries series = new RowSeries
                             {
-                                Title = string.Format(ResourceStrings.글번호_가져오기(22084),
-                                    string.Format(ResourceStrings.글번호_가져오기(22107), context.Points[context.Total]),
-                                    string.Format(ResourceStrings.글번호_가져오기(22107), context.Points[context.Total - AppConfig.GetInt(5280)])),
+                                Title = string.Format(ResourceStrings.Get(22084),
+                                    string.Format(ResourceStrings.Get(22107), context.Points[context.Total]),
+                                    string.Format(ResourceStrings.Get(22107), context.Points[context.Total - AppConfig.GetInt(5280)])),
                                 Values = new ChartValues<ObservableValue> { new ObservableValue(count) },
                                 LabelPoint = labelBuilder.BuildBarLabel,
                                 Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(DataRow.ColorCodes[context.Total])),
                                 DataLabels = AppConfig.GetInt(5284) != 0,
-                                Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(ResourceStrings.글번호_가져오기(22122))),
+                                Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(ResourceStrings.Get(22122))),
                                 FontWeight = FontWeights.Bold,
                                 FontSize = AppConfig.GetDouble(5288),
                                 LabelsPosition = RowSeriesDefaults.Value,
@@ -105,9 +105,9 @@ namespace App
                             seriesCollection.Add(series);
                             // Axis labels are added in step with series, one per added bar, so
                             // their order matches the series order.
-                            labels.Add(string.Format(ResourceStrings.글번호_가져오기(22084),
-                                string.Format(ResourceStrings.글번호_가져오기(22107), context.Points[context.Total]),
-                                string.Format(ResourceStrings.글번호_가져오기(22107), context.Points[context.Total - AppConfig.GetInt(5304)])));
+                            labels.Add(string.Format(ResourceStrings.Get(22084),
+                                string.Format(ResourceStrings.Get(22107), context.Points[context.Total]),
+                                string.Format(ResourceStrings.Get(22107), context.Points[context.Total - AppConfig.GetInt(5304)])));
                         }
                     }
                     else
@@ -117,21 +117,21 @@ namespace App
                         {
                             RowSeries series = new RowSeries
                             {
-                                Title = string.Format(ResourceStrings.글번호_가져오기(22137),
-                                    string.Format(ResourceStrings.글번호_가져오기(22107), context.Points[AppConfig.GetInt(5312)])),
+                                Title = string.Format(ResourceStrings.Get(22137),
+                                    string.Format(ResourceStrings.Get(22107), context.Points[AppConfig.GetInt(5312)])),
                                 Values = new ChartValues<ObservableValue> { new ObservableValue(count) },
                                 LabelPoint = context.LabelFormatter ?? (context.LabelFormatter = context.FormatBarValueLabel),
                                 Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(DataRow.ColorCodes[AppConfig.GetInt(5316)])),
                                 DataLabels = AppConfig.GetInt(5320) != 0,
-                                Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(ResourceStrings.글번호_가져오기(22122))),
+                                Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(ResourceStrings.Get(22122))),
                                 FontWeight = FontWeights.Bold,
                                 FontSize = AppConfig.GetDouble(5324),
                                 LabelsPosition = RowSeriesDefaults.Value,
                                 MaxRowHeigth = AppConfig.GetDouble(5332)
                             };
                             seriesCollection.Add(series);
-                            labels.Add(string.Format(ResourceStrings.글번호_가져오기(22137),
-                                string.Format(ResourceStrings.글번호_가져오기(22107), context.Points[AppConfig.GetInt(5340)])));
+                            labels.Add(string.Format(ResourceStrings.Get(22137),
+                                string.Format(ResourceStrings.Get(22107), context.Points[AppConfig.GetInt(5340)])));
                         }
                     }
                 }
@@ -143,12 +143,12 @@ namespace App
                     int lastPoint = context.Points[context.Points.Count - AppConfig.GetInt(5348)];
                     RowSeries remainderSeries = new RowSeries
                     {
-                        Title = string.Format(ResourceStrings.글번호_가져오기(22148), lastPoint.ToString()),
+                        Title = string.Format(ResourceStrings.Get(22148), lastPoint.ToString()),
                         Values = new ChartValues<ObservableValue> { new ObservableValue(remainder) },
                         LabelPoint = context.FormatBarRemainderLabel,
                         Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(DataRow.ColorCodes[context.Points.Count])),
                         DataLabels = AppConfig.GetInt(5352) != 0,
-                        Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(ResourceStrings.글번호_가져오기(22122))),
+                        Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(ResourceStrings.Get(22122))),
                         FontWeight = FontWeights.Bold,
                         FontSize = AppConfig.GetDouble(5356),
                         LabelsPosition = RowSeriesDefaults.Value,
@@ -156,7 +156,7 @@ namespace App
                     };
                     seriesCollection.Add(remainderSeries);
                     lastPoint = context.Points[context.Points.Count - AppConfig.GetInt(5372)];
-                    labels.Add(string.Format(ResourceStrings.글번호_가져오기(22148), lastPoint.ToString()));
+                    labels.Add(string.Format(ResourceStrings.Get(22148), lastPoint.ToString()));
                 }
 
                 // This replaces the threshold labels with one range label per drawn bar.

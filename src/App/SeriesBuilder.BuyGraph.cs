@@ -47,7 +47,7 @@ namespace App
 
                 if (query.Points.Count < AppConfig.GetInt(4800))
                 {
-                    AppHost.MakingForm("", ResourceStrings.Get(22030), null, null, AppConfig.GetInt(4804));
+                    AppHost.ShowMessage("", ResourceStrings.Get(22030), null, null, AppConfig.GetInt(4804));
                     return null;
                 }
 
@@ -65,7 +65,7 @@ namespace App
                 IEnumerable<DataRow> matched = d.Where(new Func<DataRow, bool>(query.MatchesSource));
                 if (matched.Count() == AppConfig.GetInt(4816))
                 {
-                    AppHost.MakingForm("", ResourceStrings.Get(22063), null, null, AppConfig.GetInt(4820));
+                    AppHost.ShowMessage("", ResourceStrings.Get(22063), null, null, AppConfig.GetInt(4820));
                     return null;
                 }
 
