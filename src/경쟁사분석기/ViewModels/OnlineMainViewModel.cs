@@ -34,8 +34,8 @@ namespace 경쟁사분석기.ViewModels
     {
         #region Extract Library
         /// <summary>
-        /// Background thread running BlinkStateColor, which blinks the status colour. SearchStop aborts it
-        /// together with the search thread.
+        /// Background thread running BlinkStateColor, which blinks the status colour. SearchStop
+        /// aborts it together with the search thread.
         /// </summary>
         Thread blinkThread;
         /// <summary>
